@@ -1,0 +1,33 @@
+using System;
+using System.Resources;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+[Serializable, CreateAssetMenu()]
+public class AudioTagBank : ScriptableComponent {
+
+	[SerializeField]
+	private List<AudioTag> audioTags = new List<AudioTag>();
+
+	[NonSerialized]
+	private AudioTag lastSelection;
+
+	/// <summary>
+	/// Picks a random tag, skipping the previous pick when asked, so the same sound does not play
+	/// twice in a row.
+	/// </summary>
+	public AudioTag GetRandomSelection(bool avoidLastSelection = true) {
+		List<AudioTag> matchingTags = avoidLastSelection
+			? this.audioTags.Where(x => x != this.lastSelection).ToList()
+			: this.audioTags;
+
+        	// Range with int bounds leaves out max, so the index stays within the list.
+        	int min = 0;
+        	int max = matchingTags.Count;
+        	int randomIndex = UnityEngine.Random.Range(min, max);
+        	AudioTag selectedTag = matchingTags[randomIndex];
+		lastSelection = selectedTag;
+        	return selectedTag;
+	}
+}
