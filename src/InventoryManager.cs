@@ -5,7 +5,6 @@ using System.Linq;
 using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// The manager holding and activating all available items.

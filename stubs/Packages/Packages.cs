@@ -1,0 +1,138 @@
+// Stand-in for the small packages: UniWebView, the AdMob ad service, Adobe Mobile analytics and
+// Game Center (UnityEngine.Social).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+// UniWebView: a web view that records the page it loads and whether it is shown.
+public class UniWebView : MonoBehaviour
+{
+    public string Url { get; private set; }
+    public bool Shown { get; private set; }
+
+    public void ShowToolBar(bool show) { }
+    public void SetShowSpinnerWhenLoading(bool show) { }
+    public void Load(string url) { Url = url; }
+    public void Show() { Shown = true; }
+}
+
+// UniWebView's helper: the file URL of a path under StreamingAssets in the output folder.
+public static class UniWebViewHelper
+{
+    public static string streamingAssetURLForPath(string path)
+    {
+        return "file://" + Path.Combine(AppContext.BaseDirectory, "StreamingAssets", path).Replace('\\', '/');
+    }
+}
+
+// Adobe Mobile analytics: records what it is asked to track.
+public static class ADBMobileController
+{
+    public static readonly List<string> Tracked = new List<string>();
+
+    public static void TrackLanguage(string key) { Tracked.Add(key); }
+
+    internal static void Reset() { Tracked.Clear(); }
+}
+
+namespace App.Models
+{
+    // The ad service: an ad is ready unless the host sets Available false or one is playing; a
+    // shown ad finishes on the next frame, raising its event.
+    public static class AdMob
+    {
+        public delegate void Event();
+
+        public static bool Available { get; set; } = true;
+        static Player playing;
+
+        public static bool isReady { get { return Available && !playing; } }
+
+        public static void ShowAd(Event finished)
+        {
+            if (!isReady) return;
+            GameObject go = new GameObject("AdMob");
+            UnityEngine.Object.DontDestroyOnLoad(go);
+            playing = go.AddComponent<Player>();
+            playing.StartCoroutine(playing.Play(finished));
+        }
+
+        internal static void Reset() { Available = true; playing = null; }
+
+        class Player : MonoBehaviour
+        {
+            internal IEnumerator Play(Event finished)
+            {
+                yield return null;
+                playing = null;
+                Destroy(gameObject);
+                finished?.Invoke();
+            }
+        }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+        string id { get; }
+        string userName { get; }
+        bool authenticated { get; }
+    }
+
+    public interface IScore
+    {
+        string userID { get; }
+        long value { get; }
+        int rank { get; }
+    }
+}
+
+namespace UnityEngine
+{
+    // Game Center: a signed-in local user; each board keeps the best reported score of each user
+    // and loads them back best first.
+    public static class Social
+    {
+        class User : ILocalUser
+        {
+            public string id { get { return "local"; } }
+            public string userName { get { return "Player"; } }
+            public bool authenticated { get { return true; } }
+        }
+
+        class Score : IScore
+        {
+            public string userID { get; set; }
+            public long value { get; set; }
+            public int rank { get; set; }
+        }
+
+        static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
+
+        public static ILocalUser localUser { get; } = new User();
+
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            if (!boards.TryGetValue(board, out List<Score> scores)) boards[board] = scores = new List<Score>();
+            Score mine = scores.FirstOrDefault(s => s.userID == localUser.id);
+            if (mine == null) scores.Add(new Score { userID = localUser.id, value = score });
+            else mine.value = Math.Max(mine.value, score);
+            callback?.Invoke(true);
+        }
+
+        public static void LoadScores(string board, Action<IScore[]> callback)
+        {
+            Score[] best = boards.TryGetValue(board, out List<Score> scores) ? scores.OrderByDescending(s => s.value).ToArray() : new Score[0];
+            for (int i = 0; i < best.Length; i++) best[i].rank = i + 1;
+            callback?.Invoke(best);
+        }
+
+        internal static void Reset() { boards.Clear(); }
+    }
+}
