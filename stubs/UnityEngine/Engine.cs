@@ -14,9 +14,10 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
+        public static int frameCount { get; private set; }
         public static float timeScale = 1;
-        internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; }
-        internal static void Reset() { time = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1; }
+        internal static void Advance(float dt) { frameCount++; unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; }
+        internal static void Reset() { frameCount = 0; time = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1; }
     }
 
     public static class Debug
@@ -36,6 +37,7 @@ namespace UnityEngine
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
     public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
 
     public static class Application
     {
@@ -51,7 +53,7 @@ namespace UnityEngine
     public static class Handheld
     {
         public static string PlayedMovie { get; internal set; }
-        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { PlayedMovie = path; }
+        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { PlayedMovie = path; }
     }
 
     public static class PlayerPrefs
@@ -247,6 +249,7 @@ namespace UnityEngine
         public bool isPlaying { get { return endsAt >= 0 && Time.time < endsAt; } }
         public bool IsAlive() { return isPlaying; }
         public void Play(bool withChildren = true) { endsAt = Time.time + duration; }
+        public void Stop(bool withChildren = true) { endsAt = -1; }
     }
 
     public class Rigidbody2D : Component
@@ -259,6 +262,7 @@ namespace UnityEngine
 
     public static class Physics2D { public static Vector2 gravity = new Vector2(0, -9.81f); }
 
+    public class Collider : Behaviour { }
     public class Collider2D : Behaviour { }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
     public class BoxCollider2D : Collider2D { }

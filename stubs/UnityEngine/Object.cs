@@ -202,7 +202,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+    public class RequireComponent : Attribute { public RequireComponent(params Type[] types) { } }
     public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     public class CreateAssetMenu : Attribute { public string menuName { get; set; } public string fileName { get; set; } }
 }

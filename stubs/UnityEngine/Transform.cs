@@ -68,6 +68,8 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
     }
 
+    public enum Space { World, Self }
+
     public enum DrivenTransformProperties { None = 0, AnchoredPosition = 6, Anchors = 3840, SizeDelta = 12288 }
 
     public struct DrivenRectTransformTracker
