@@ -20,10 +20,10 @@ public class CitizenDefinition : ScriptableObject {
 	[SerializeField] public TextureReference Silhouette;
 
 	/// <summary>
-	/// True from the third count on: 2 is locked, 3 is unlocked.
+	/// True once the citizen has been unlocked once: 0 is locked, 1 is unlocked.
 	/// </summary>
 	public bool unlocked {
-		get { return nbTimesUnlocked >= 3; }
+		get { return nbTimesUnlocked > 0; }
 	}
 
 	public void Load(int nbTimesUnlocked) {

@@ -55,14 +55,13 @@ namespace UnityEngine
             return asset;
         }
 
+        // By full name first, else by simple name, so "Item" is the game's and not a nested one.
         internal static Type FindType(string name)
         {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name) ?? a.GetTypes().FirstOrDefault(x => x.Name == name || x.FullName == name);
-                if (t != null) return t;
-            }
-            throw new TypeLoadException(name);
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            return assemblies.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
+                ?? assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && !t.IsNested)
+                ?? throw new TypeLoadException(name);
         }
 
         static GameObject BuildPrefab(JsonElement json)

@@ -204,5 +204,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public RequireComponent(params Type[] types) { } }
     public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    public class CreateAssetMenu : Attribute { public string menuName { get; set; } public string fileName { get; set; } }
+    public class CreateAssetMenu : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
 }

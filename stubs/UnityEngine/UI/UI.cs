@@ -53,7 +53,7 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour { public Color color = Color.white; }
-    public class Image : Graphic { public Sprite sprite; public float fillAmount = 1; }
+    public class Image : Graphic { public Sprite sprite; public Sprite overrideSprite; public float fillAmount = 1; }
     public class RawImage : Graphic { public Texture texture; }
     public class Text : Graphic { public string text = ""; public TextAnchor alignment; }
 

@@ -1,0 +1,6 @@
+public enum ECitizen {
+    NONE,
+    BAKER,
+    MAYOR,
+    NURSE
+}

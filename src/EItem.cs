@@ -1,0 +1,4 @@
+public enum EItem {
+    JETPACK,
+    MAGNET
+}
