@@ -27,6 +27,7 @@ public class HomeScreen : View
 
     public void OnMenuClick()
     {
+        UIManager.ShowView<MenuScreen>(ViewLayers.Main);
     }
 
     /// <summary>

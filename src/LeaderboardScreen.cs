@@ -132,7 +132,7 @@ public class LeaderboardScreen : View
     }
 
     /// <summary>
-    /// Row 0 is the player's only when beating the top score; a middle row when below the row above
+    /// Row 0 is the player's when reaching the top score; a middle row when below the row above
     /// and at least the current one. Row 9 or later belongs to the player only when below the
     /// lowest score, 100.
     /// </summary>
@@ -140,7 +140,7 @@ public class LeaderboardScreen : View
     {
         if (scoreIdToCheck == 0)
         {
-            return userScore > fakeOrderedScores[0];
+            return userScore >= fakeOrderedScores[0];
         }
         else if (scoreIdToCheck >= fakeOrderedScores.Length)
             return userScore < fakeOrderedScores[fakeOrderedScores.Length - 1];

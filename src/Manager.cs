@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Singleton base of the managers. Instance is the live one, else one made from the prefab
-/// Managers/&lt;T&gt; when it exists, else a new object with T; it is kept across scene loads.
+/// Managers/&lt;T&gt; when it exists, else a new object with T; one it makes is kept across scene
+/// loads.
 /// </summary>
 public class Manager<T> : MonoBehaviour where T : Manager<T> {
     private static T instance;
@@ -14,8 +15,8 @@ public class Manager<T> : MonoBehaviour where T : Manager<T> {
                 if (instance == null) {
                     GameObject prefab = Resources.Load<GameObject>("Managers/" + typeof(T).Name);
                     instance = prefab != null ? Instantiate(prefab).GetComponent<T>() : new GameObject(typeof(T).Name).AddComponent<T>();
+                    DontDestroyOnLoad(instance.gameObject);
                 }
-                DontDestroyOnLoad(instance.gameObject);
             }
             return instance;
         }

@@ -51,9 +51,9 @@ public class MenuManager : Manager<MenuManager> {
 
 
 	void Start() {
-		// Picks the first view by substring of the scene name: "00" shows the start screen and
+		// Picks the first view by substring of the scene name: "01" shows the start screen and
 		// "02" shows the HUD. Any other scene shows nothing.
-		if(SceneManager.GetActiveScene().name.Contains("00"))
+		if(SceneManager.GetActiveScene().name.Contains("01"))
 			UIManager.ShowView(StartScreen, ViewLayers.Main);
 		else if(SceneManager.GetActiveScene().name.Contains("02")) {
 			UIManager.ShowView<HUD>(ViewLayers.Main);

@@ -94,7 +94,7 @@ namespace Cameraman
             // The midpoint of the camera-space bounds is turned back into world space.
             Vector3 center2 = cameraOrient * new Vector3((minX + maxX) * 0.5f, (minY + maxY) * 0.5f, 0);
 
-            transform.position = center2 - cameraDirection * (dist / Mathf.Tan(transform.fieldOfView * 2) + offset);
+            transform.position = center2 - cameraDirection * (dist / Mathf.Tan(transform.fieldOfView * 0.5f * Mathf.Deg2Rad) + offset);
 
             return transform;
         }

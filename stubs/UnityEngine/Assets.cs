@@ -81,6 +81,7 @@ namespace UnityEngine
             go.transform.SetParent(parent, false);
             if (json.TryGetProperty("active", out JsonElement active)) go.selfActive = active.GetBoolean();
             if (json.TryGetProperty("layer", out JsonElement layer)) go.layer = LayerMask.NameToLayer(layer.GetString());
+            if (json.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
             if (json.TryGetProperty("components", out JsonElement components))
                 foreach (JsonElement c in components.EnumerateArray())
                 {

@@ -257,8 +257,10 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
         public bool isKinematic;
-        public void AddForce(Vector2 force) { velocity += force; }
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { velocity += force; }
     }
+
+    public enum ForceMode2D { Force, Impulse }
 
     public static class Physics2D { public static Vector2 gravity = new Vector2(0, -9.81f); }
 
@@ -274,6 +276,7 @@ namespace UnityEngine
     {
         public ContactPoint2D[] contacts = new ContactPoint2D[0];
         public Collider2D collider;
+        public Rigidbody2D rigidbody { get { return collider.GetComponent<Rigidbody2D>(); } }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }

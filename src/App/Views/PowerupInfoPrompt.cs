@@ -1,0 +1,31 @@
+using UI;
+
+namespace App.Views {
+    /// <summary>
+    /// Offers one more of an item for its price in cash; a locked item is unlocked by it.
+    /// </summary>
+    public class PowerupInfoPrompt : View {
+        public static Item ItemToPurchase;
+
+        /// <summary>
+        /// Refused when cash is short.
+        /// </summary>
+        public void Buy() {
+            if (ScoreManager.Cash < ItemToPurchase.Price) {
+                return;
+            }
+            ScoreManager.Cash -= ItemToPurchase.Price;
+            ItemToPurchase.Quantity++;
+            if (!ItemToPurchase.Unlocked) {
+                ItemToPurchase.Unlocked = true;
+            }
+            Manager<ScoreManager>.Instance.SaveCurrency();
+            Manager<InventoryManager>.Instance.SaveItems();
+            UIManager.CloseView(this);
+        }
+
+        public override void Back() {
+            UIManager.CloseView(this);
+        }
+    }
+}

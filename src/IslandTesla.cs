@@ -1,0 +1,14 @@
+/// <summary>
+/// An island that is safe once it has been tapped.
+/// </summary>
+public class IslandTesla : Island {
+    private bool tapped;
+
+    public bool IsSafe() {
+        return this.tapped;
+    }
+
+    private void OnMouseUpAsButton() {
+        this.tapped = true;
+    }
+}

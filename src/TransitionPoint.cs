@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A passage between two modules.
+/// </summary>
+public class TransitionPoint : MonoBehaviour {
+}
