@@ -50,8 +50,8 @@ static class Program
     {
         if (name == MenuManager.mainScene)
         {
-            Manager<Universe>.Instance.GetType();
-            Manager<MenuManager>.Instance.GetType();
+            _ = Manager<Universe>.Instance;
+            _ = Manager<MenuManager>.Instance;
         }
         else if (name == MenuManager.gameScene)
         {

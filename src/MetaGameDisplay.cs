@@ -74,7 +74,7 @@ public abstract class QuantityDisplay : MonoBehaviour {
 
     protected abstract void Register();
 
-    protected void Destroy() {
+    protected void OnDestroy() {
         this.Unregister();
     }
 

@@ -141,7 +141,7 @@ public class SelfFlashing : MonoBehaviour
 		{
 			if (state)
 			{
-				StartCoroutine(Flash());
+				StartCoroutine("Flash");
 			}
 			else
 			{

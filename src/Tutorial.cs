@@ -9,6 +9,7 @@ public class Tutorial : MonoBehaviour {
 
     private bool active;
     private bool onObjective;
+    private Transform focus;
 
     private void Start() {
         if (!MainCharacter.Instance.IsTutorialComplete) {
@@ -19,6 +20,10 @@ public class Tutorial : MonoBehaviour {
     private void Update() {
         if (!this.active) {
             return;
+        }
+        // Kept on the hint each frame: the hint's own Start points it at the character.
+        if (this.focus != null) {
+            this.hint.GetComponent<StayOnObject>().SetFocusPoint(this.focus);
         }
         this.OnActiveUpdate();
         SpawnerIsland objective = this.GetSpecialObjectiveIsland();
@@ -48,6 +53,7 @@ public class Tutorial : MonoBehaviour {
     }
 
     protected void SetFocusPoint(Transform focus) {
+        this.focus = focus;
         this.hint.GetComponent<StayOnObject>().SetFocusPoint(focus);
     }
 

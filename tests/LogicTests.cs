@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Events;
 using Localization;
 using Logic;
@@ -143,5 +144,31 @@ public class LogicTests : TestBase
         }
         Assert.True(new Vector3(10, 1, 0) == target.transform.GetChild(0).position);
         Assert.Equal(new[] { 1, 1, 0 }, Array.ConvertAll(new[] { 0, 1, 2 }, i => target.transform.GetChild(i).GetComponents<SelfDestructFX>().Length));
+    }
+
+    [Fact]
+    public void AudioActionResolvesWhenItsSoundEndsAndStopsItOnlyWhenAsked()
+    {
+        Audio.AudioItem pickup = Resources.Load<Audio.AudioItem>("Audio/Items/Pickup");
+        GameObject target = new GameObject("Speaker");
+        target.transform.position = new Vector3(5, 0, 0);
+        var action = Run<AudioAction>("audioItem", pickup, "target", Ref(target), "parentToTarget", true);
+        Host.Frame();
+        Audio.AudioObject sound = Audio.AudioManager.GetPlayingAudioObjects().Single();
+        Assert.Same(target.transform, sound.transform.parent);
+        Assert.Equal(5, sound.transform.position.x);
+        Func<bool> running = () => (bool)typeof(LogicAction).GetField("running", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(action);
+        Host.Run(0.3f);
+        Assert.True(running() && sound.IsPlaying);
+        Host.Run(0.3f);
+        Assert.False(running());
+        Assert.Empty(Audio.AudioManager.GetPlayingAudioObjects());
+
+        Run<AudioAction>("audioItem", Resources.Load<Audio.AudioItem>("Audio/Items/Music"), "resolveOnStart", true);
+        Host.Frame();
+        Assert.Single(Audio.AudioManager.GetPlayingAudioObjects());
+        Run<AudioAction>("audioItem", pickup, "resolveOnStart", true, "stopOnResolve", true);
+        Host.Frame();
+        Assert.Single(Audio.AudioManager.GetPlayingAudioObjects(), a => a.Category.name == "Music");
     }
 }

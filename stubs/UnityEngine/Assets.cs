@@ -55,12 +55,13 @@ namespace UnityEngine
             return asset;
         }
 
-        // By full name first, else by simple name, so "Item" is the game's and not a nested one.
+        // By full name first, else by simple name, so "Item" is the game's and not a nested one;
+        // assets are engine objects, so "Transform" is Unity's and not a test runner's.
         internal static Type FindType(string name)
         {
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
             return assemblies.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
-                ?? assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && !t.IsNested)
+                ?? assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && !t.IsNested && typeof(Object).IsAssignableFrom(t))
                 ?? throw new TypeLoadException(name);
         }
 
@@ -69,8 +70,9 @@ namespace UnityEngine
             bool was = Building;
             Building = true;
             var fields = new List<(Component, JsonElement)>();
-            GameObject root = Build(json, null, fields);
-            Building = was;
+            GameObject root;
+            try { root = Build(json, null, fields); }
+            finally { Building = was; }
             foreach (var (component, data) in fields) SetFields(component, data, root);
             return root;
         }

@@ -47,6 +47,8 @@ namespace UnityEngine
             Input.keys.Clear(); Input.previousKeys.Clear(); Input.axes.Clear();
             Array.Clear(Input.buttons); Array.Clear(Input.previous);
             Input.mousePosition = Vector3.zero;
+            Input.deviceOrientation = DeviceOrientation.Unknown;
+            Physics2D.gravity = new Vector2(0, -9.81f);
             Application.persistentDataPath = dataPath;
             Directory.CreateDirectory(dataPath);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -1,0 +1,253 @@
+using System.Linq;
+using TMPro;
+using App.Views;
+using UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The game scene's jobs (15, 19, 22, 24, 28, 29, 32), from Start on the home screen.
+public class GameFlowTests : StartTestBase
+{
+    static Item Jetpack { get { return InventoryManager.Instance.GetItem(EItem.JETPACK); } }
+    static Item Magnet { get { return InventoryManager.Instance.GetItem(EItem.MAGNET); } }
+
+    // The character's contact with the object, as physics would deliver it.
+    static void Touch(GameObject target)
+    {
+        var character = MainCharacter.Instance.GetComponent<Collider2D>();
+        Host.Send(target, "OnTriggerEnter2D", character);
+        Host.Send(target, "OnCollisionEnter2D", new Collision2D { collider = character });
+    }
+
+    static GameObject Spawned(string name) { return Host.Objects.First(o => o.activeInHierarchy && o.name == name + "(Clone)"); }
+
+    [Fact]
+    public void CitizenRescueScoresCountsFillsItsHudSlotAndMarksIt()
+    {
+        Play();
+        int score = ScoreManager.Score, citizens = ScoreManager.Citizen;
+        GameObject citizen = Spawned("Citizen");
+        var spawner = citizen.transform.parent.GetComponent<SpawnerCitizen>();
+        Touch(citizen);
+        Assert.Equal(score + 250, ScoreManager.Score);
+        Assert.Equal(citizens + 1, ScoreManager.Citizen);
+        Assert.True(Child(HUD.Instance, "Slot" + spawner.GetCitizenID()).activeSelf);
+        Assert.True(CitizenManager.Instance.GetCitizen((ECitizen)spawner.GetCitizenID()).collected);
+    }
+
+    [Fact]
+    public void ExitMachineScoresShakesAndActivatesThenTheWinPromptUnlocksCitizensAndGoesHome()
+    {
+        Play();
+        var citizen = (ECitizen)Spawned("Citizen").transform.parent.GetComponent<SpawnerCitizen>().GetCitizenID();
+        Touch(Spawned("Citizen"));
+        int score = ScoreManager.Score;
+        GameObject janice = Spawned("Janice");
+        Touch(janice);
+        Assert.Equal(score + 1000, ScoreManager.Score);
+        Assert.True(MainCharacter.Instance.EndingLevel());
+        Assert.Contains("Exit", Get<Animator>(janice.GetComponent<Janice>(), "exitAnimator").Triggers);
+        Host.Run(0.6f);
+        Assert.Equal("Activate", janice.GetComponent<SpriteSheetAnimator>().Current);
+        Assert.Null(Open<ResultPromptWin>());
+        RunUntil(() => Open<ResultPromptWin>() != null, 2);
+        Host.Frame();
+        Assert.Equal(1, CitizenManager.Instance.GetCitizen(citizen).nbTimesUnlocked);
+
+        Open<ResultPromptWin>().OnContinue();
+        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
+    }
+
+    [Fact]
+    public void CheckpointVideoRespawnsAndPaysOnceWithoutSponsorAndBackFails()
+    {
+        Play();
+        GameObject checkpoint = Spawned("IslandCheckpoint");
+        Touch(checkpoint);
+        ScoreManager.Cash = 10;
+        MainCharacter.Instance.transform.position = new Vector3(40, -20, 0);
+        MainCharacter.Instance.Die(true);
+        Host.Frame();
+        var prompt = Open<CheckpointPrompt>();
+        Assert.Equal("+250", Get<TextMeshProUGUI>(prompt, "videoRewardText").text);
+        Assert.False(Get<GameObject>(prompt, "sponsorWrapper").activeSelf);
+
+        Host.SetReachability(NetworkReachability.NotReachable);
+        prompt.WatchVideoForRespawn();
+        Assert.True(MainCharacter.Instance.Dead);
+        Assert.Equal("Prompts/InternetRequiredTitle", PromptTitle());
+        UIManager.CloseAllViewOfType<GenericPrompt>();
+
+        Host.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
+        prompt.WatchVideoForRespawn();
+        Assert.False(MainCharacter.Instance.Dead);
+        Assert.Equal(Child(checkpoint.GetComponent<IslandCheckpoint>(), "Start").transform.position, MainCharacter.Instance.transform.position);
+        Host.Frame(); Host.Frame();
+        Assert.Equal(260, ScoreManager.Cash);
+        Assert.Null(Open<CheckpointPrompt>());
+        ScoreManager.Cash = 0;
+        Preference.Load();
+        Assert.Equal(260, ScoreManager.Cash);
+
+        MainCharacter.Instance.Die(false);
+        Host.Frame();
+        Back();
+        Assert.Null(Open<CheckpointPrompt>());
+        Assert.NotNull(Open<ResultPromptFail>());
+        TimeManager.SetTarget(1f);
+    }
+
+    [Fact]
+    public void BillboardHidesItsPublicityArea()
+    {
+        GameObject billboard = Inactive("Billboard", typeof(Billboard));
+        GameObject area = new GameObject("Area", typeof(SpriteRenderer));
+        area.transform.SetParent(billboard.transform);
+        Set(billboard.GetComponent<Billboard>(), "publicityArea", area);
+        billboard.SetActive(true);
+        Assert.False(area.activeSelf);
+    }
+
+    static void AssertTile(InventoryItemDisplay tile, bool greyed, bool interactable)
+    {
+        ColorManager colors = ColorManager.Instance;
+        Assert.Equal(greyed ? colors.greyedOutItemBackground : Color.white, Get<Image>(tile, "background").color);
+        Assert.Equal(greyed ? colors.greyedOutItemIcon : Color.white, Get<RawImage>(tile, "icon").color);
+        Assert.Equal(interactable, Get<UButton>(tile, "button").Interactable);
+    }
+
+    [Fact]
+    public void InventoryTileStatesGoDeadInUseLockedEmptyAvailableAndUseOrCancels()
+    {
+        Play();
+        var jetpack = Child(HUD.Instance, "Jetpack").GetComponent<InventoryItemDisplay>();
+        var magnet = Child(HUD.Instance, "Magnet").GetComponent<InventoryItemDisplay>();
+        AssertTile(jetpack, greyed: false, interactable: true);
+        AssertTile(magnet, greyed: true, interactable: false);
+        Magnet.Power.Activate();
+        AssertTile(magnet, greyed: false, interactable: true);
+        magnet.Use();
+        Assert.False(Magnet.Power.InUse);
+        AssertTile(magnet, greyed: true, interactable: false);
+
+        Jetpack.Quantity = 1;
+        jetpack.Use();
+        Assert.True(Jetpack.Power.InUse);
+        Assert.Equal(0, Jetpack.Quantity);
+        Assert.False(Child(HUD.Instance, "Inventory").activeSelf);
+        Assert.True(Get<GameObject>(jetpack, "selectionRay").activeSelf);
+        Assert.Same(Jetpack.IconActive, Get<RawImage>(jetpack, "icon").texture);
+        AssertTile(jetpack, greyed: false, interactable: false);
+        Host.Run(3.1f);
+        Assert.False(Jetpack.Power.InUse);
+        Assert.Same(Jetpack.Icon, Get<RawImage>(jetpack, "icon").texture);
+        AssertTile(jetpack, greyed: true, interactable: false);
+
+        Jetpack.Quantity = 2;
+        MainCharacter.Instance.Die(false);
+        Jetpack.Power.Activate();
+        Assert.True(Get<GameObject>(jetpack, "selectionRay").activeSelf);
+        AssertTile(jetpack, greyed: true, interactable: false);
+    }
+
+    static void AssertShop(ShopItemDisplay tile, bool locked, bool outOfStock, bool greyed)
+    {
+        Assert.Equal(locked, Get<GameObject>(tile, "lockedState").activeSelf);
+        Assert.Equal(!locked, Get<GameObject>(tile, "unlockedState").activeSelf);
+        Assert.Equal(outOfStock, Get<GameObject>(tile, "outOfStockState").activeSelf);
+        Assert.Equal(!locked, Get<UButton>(tile, "button").Interactable);
+        Assert.Equal(greyed ? ColorManager.Instance.greyedOut : Color.white, Get<RawImage>(tile, "icon").color);
+    }
+
+    [Fact]
+    public void ShopTileShowsLockedUnlockedAndOutOfStockAndBuysThroughThePrompt()
+    {
+        Launch();
+        Host.Frame();
+        var magnet = Make<ShopItemDisplay>("ShopItemDisplay");
+        magnet.Item = Magnet;
+        AssertShop(magnet, locked: true, outOfStock: false, greyed: true);
+        var jetpack = Make<ShopItemDisplay>("ShopItemDisplay");
+        jetpack.Item = Jetpack;
+        AssertShop(jetpack, locked: false, outOfStock: false, greyed: false);
+        Assert.Equal("300", Get<TextMeshProUGUI>(jetpack, "priceText").text);
+        Jetpack.Quantity = 0;
+        AssertShop(jetpack, locked: false, outOfStock: true, greyed: true);
+
+        ScoreManager.Cash = 299;
+        Get<UButton>(jetpack, "button").onClick.Invoke();
+        var prompt = Open<PowerupInfoPrompt>();
+        Assert.Same(Jetpack, PowerupInfoPrompt.ItemToPurchase);
+        prompt.Buy();
+        Assert.Equal(299, ScoreManager.Cash);
+        Assert.NotNull(Open<PowerupInfoPrompt>());
+        ScoreManager.Cash = 300;
+        prompt.Buy();
+        Assert.Equal(0, ScoreManager.Cash);
+        Assert.Null(Open<PowerupInfoPrompt>());
+        AssertShop(jetpack, locked: false, outOfStock: false, greyed: false);
+        Assert.Contains("AddFX", Get<Animator>(jetpack, "animator").Triggers);
+
+        ScoreManager.Cash = 600;
+        Get<UButton>(magnet, "button").onClick.Invoke();
+        Open<PowerupInfoPrompt>().Buy();
+        AssertShop(magnet, locked: false, outOfStock: false, greyed: false);
+        ScoreManager.Cash = 5;
+        Preference.Load();
+        Assert.Equal(100, ScoreManager.Cash);
+        Assert.Equal(1, Jetpack.Quantity);
+        Assert.True(Magnet.Unlocked);
+    }
+
+    static GachaMachinePrompt Gacha(int tokens)
+    {
+        ScoreManager.GachaToken = tokens;
+        UIManager.ShowView<GachaMachinePrompt>(ViewLayers.Prompt);
+        Host.Run(0.1f);
+        return Open<GachaMachinePrompt>();
+    }
+
+    [Fact]
+    public void GachaPaysFromFiveTokensOrAnAdAndRewardsTokensOrAvailableItems()
+    {
+        Play();
+        var gacha = Gacha(4);
+        Assert.False(Get<UButton>(gacha, "payButton").Interactable);
+        Assert.False(Child(HUD.Instance, "Content").activeSelf);
+        gacha.OnCloseClicked();
+        Assert.True(Child(HUD.Instance, "Content").activeSelf);
+
+        gacha = Gacha(5);
+        Assert.True(Get<UButton>(gacha, "payButton").Interactable);
+        ScoreManager.GachaToken = 200;
+        Random.InitState(3);
+        bool tokensWon = false, itemsWon = false;
+        for (int i = 0; i < 30; i++)
+        {
+            int tokens = ScoreManager.GachaToken, items = Jetpack.Quantity;
+            gacha.OnPayClicked();
+            int wonTokens = ScoreManager.GachaToken - tokens + 5, wonItems = Jetpack.Quantity - items;
+            string amount = Get<TextMeshProUGUI>(gacha, "rewardAmountText").text, name = Get<TextMeshProUGUI>(gacha, "rewardNameText").text;
+            if (wonTokens != 0) { Assert.InRange(wonTokens, 1, 10); Assert.Equal(0, wonItems); Assert.Equal(wonTokens == 1 ? "Token" : "Tokens", name); tokensWon = true; }
+            else { Assert.InRange(wonItems, 2, 5); Assert.Equal("Hairspray", name); itemsWon = true; }
+            Assert.Equal((wonTokens + wonItems).ToString(), amount);
+        }
+        Assert.True(tokensWon && itemsWon);
+        Assert.Equal(0, Magnet.Quantity);
+        Assert.False(Get<GameObject>(gacha, "paySection").activeSelf);
+        Assert.True(Get<GameObject>(gacha, "revealSection").activeSelf);
+
+        int before = ScoreManager.GachaToken, jetpacks = Jetpack.Quantity;
+        gacha.OnWatchAds();
+        Host.Frame(); Host.Frame();
+        Assert.False(Get<UButton>(gacha, "watchAdButton").Interactable);
+        Assert.True(ScoreManager.GachaToken > before + 5 || Jetpack.Quantity > jetpacks && ScoreManager.GachaToken == before + 5);
+        int saved = ScoreManager.GachaToken, savedItems = Jetpack.Quantity;
+        ScoreManager.GachaToken = 0;
+        Jetpack.Quantity = 0;
+        Preference.Load();
+        Assert.Equal(saved, ScoreManager.GachaToken);
+        Assert.Equal(savedItems, Jetpack.Quantity);
+    }
+}
