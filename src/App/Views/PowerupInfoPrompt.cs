@@ -15,10 +15,10 @@ namespace App.Views {
                 return;
             }
             ScoreManager.Cash -= ItemToPurchase.Price;
-            ItemToPurchase.Quantity++;
             if (!ItemToPurchase.Unlocked) {
                 ItemToPurchase.Unlocked = true;
             }
+            ItemToPurchase.Quantity++;
             Manager<ScoreManager>.Instance.SaveCurrency();
             Manager<InventoryManager>.Instance.SaveItems();
             UIManager.CloseView(this);
