@@ -22,7 +22,7 @@ static class Program
     static void Main(string[] args)
     {
         Host.Reset(args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
-        Debug.Logged += (type, message) => Console.WriteLine("[" + type + "] " + message);
+        Host.Logged += (type, message) => Console.WriteLine("[" + type + "] " + message);
         UIManager.OnShowedView += (view, info) => Console.WriteLine("shown: " + view.GetType().Name);
         UIManager.OnClosedView += (view, info) => Console.WriteLine("closed: " + view.GetType().Name);
         SceneManager.sceneLoaded += (scene, mode) => BuildScene(scene.name);

@@ -29,11 +29,11 @@ public class LogicTests : TestBase
         var warnings = new List<string>();
         Action<LogType, string> log = (type, message) => { if (type == LogType.Warning) warnings.Add(message); };
         ParticleSystem fx = Run<ParticleSystem>();
-        Debug.Logged += log;
+        Host.Logged += log;
         Run<DebugMessageAction>("message", new TextID { term = "Prompts/QuitGameTitle" }, "type", DebugType.Warning);
         Run<ParticlePlayAction>("system", fx, "play", true);
         Host.Run(0.1f);
-        Debug.Logged -= log;
+        Host.Logged -= log;
         Assert.Equal(new[] { "Quit" }, warnings);
         Assert.True(fx.isPlaying);
     }

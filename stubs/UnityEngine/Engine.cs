@@ -22,11 +22,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static event Action<LogType, string> Logged;
-        static void Write(LogType type, object message)
-        {
-            Logged?.Invoke(type, message?.ToString());
-        }
+        static void Write(LogType type, object message) { Host.Log(type, message?.ToString()); }
         public static void Log(object message, Object context = null) { Write(LogType.Log, message); }
         public static void LogWarning(object message, Object context = null) { Write(LogType.Warning, message); }
         public static void LogError(object message, Object context = null) { Write(LogType.Error, message); }

@@ -11,6 +11,10 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 60f;
 
+        // Each Debug line, with its level.
+        public static event Action<LogType, string> Logged;
+        internal static void Log(LogType type, string message) { Logged?.Invoke(type, message); }
+
         public static void Frame(float dt = FrameTime) { Loop.Frame(dt); }
 
         public static void Run(float seconds)
