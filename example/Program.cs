@@ -15,7 +15,7 @@ using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-static class Program
+public static class Program
 {
     const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
 
@@ -46,7 +46,8 @@ static class Program
         }
     }
 
-    static void BuildScene(string name)
+    // The root objects of a scene, as its scene file would hold them.
+    public static void BuildScene(string name)
     {
         if (name == MenuManager.mainScene)
         {

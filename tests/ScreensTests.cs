@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Tests driven from the start's own scenes, built as example/Program.cs builds them.
+// Tests driven from the start's own scenes, built by example/Program.cs.
 public abstract class StartTestBase : TestBase
 {
     protected readonly List<string> shown = new List<string>();
@@ -31,27 +31,14 @@ public abstract class StartTestBase : TestBase
         {
             if (view is LoadingScreen) underLoading.Add(string.Join(",", Views().Where(v => !(v is LoadingScreen)).Select(v => v.GetType().Name)));
         };
-        SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            Program.BuildScene(scene.name);
+            if (holdLevel && scene.name == MenuManager.gameScene) LevelGenerator.Instance.gameObject.SetActive(false);
+        };
         SceneManager.LoadScene(MenuManager.mainScene);
         Host.Frame();
     }
-
-    void Build(string name)
-    {
-        if (name == MenuManager.mainScene)
-        {
-            _ = Manager<Universe>.Instance;
-            _ = Manager<MenuManager>.Instance;
-        }
-        else if (name == MenuManager.gameScene)
-        {
-            Instantiate("Level/Camera");
-            Instantiate("Level/Character").transform.position = new Vector3(0, 1, 0);
-            if (!holdLevel) Instantiate("Level/LevelGenerator");
-        }
-    }
-
-    protected static GameObject Instantiate(string prefab) { return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)); }
 
     // A later launch, from the splash through the loading bar to home.
     protected HomeScreen Home()
@@ -186,7 +173,7 @@ public class ScreensTests : StartTestBase
         Assert.Equal(MenuManager.gameScene, SceneManager.GetActiveScene().name);
         Assert.Null(HUD.Instance);
         Assert.NotNull(Open<LoadingScreen>());
-        Instantiate("Level/LevelGenerator");
+        LevelGenerator.Instance.gameObject.SetActive(true);
         RunUntil(() => Open<LoadingScreen>() == null, 3);
         Assert.Equal(new[] { "PreStoryScreen", "HUD" }, underLoading);
     }
