@@ -60,7 +60,7 @@ public class ItemPower {
         if (!this.InUse) {
             return;
         }
-        if (this.running != null && Universe.Instance != null) {
+        if (this.running != null) {
             Universe.Instance.StopCoroutine(this.running);
         }
         this.SetInUse(false);

@@ -185,7 +185,7 @@ namespace UnityEngine
             {
                 Type[] kv = t.BaseType.GetGenericArguments();
                 foreach (JsonProperty p in v.EnumerateObject())
-                    dictionary[Convert(JsonDocument.Parse(JsonSerializer.Serialize(p.Name)).RootElement, kv[0], root)] = Convert(p.Value, kv[1], root);
+                    dictionary[kv[0].IsEnum ? Enum.Parse(kv[0], p.Name) : System.Convert.ChangeType(p.Name, kv[0])] = Convert(p.Value, kv[1], root);
             }
             else { FillDefaults(result); SetFields(result, v, root); }
             return result;

@@ -97,7 +97,6 @@ namespace UnityEngine
             if (components.Count > 0 && (type == typeof(Transform) || type == transform.GetType())) return transform;
             Component c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
-            c.name = name;
             if (c is Transform && components.Count > 0)
             {
                 Transform old = (Transform)components[0];
