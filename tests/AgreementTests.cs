@@ -21,6 +21,7 @@ public class AgreementTests : TestBase
         Assert.Single(views);
         Assert.EndsWith("StreamingAssets/Agreements/English.html#textBox_tou_a", views[0].Url);
         Assert.StartsWith("file://", views[0].Url);
+        Assert.Contains("id=\"textBox_tou_a\"", System.IO.File.ReadAllText(new System.Uri(views[0].Url).LocalPath));
     }
 
     [Fact]

@@ -51,8 +51,8 @@ public class FrameTests : TestBase
     public void CreditsShowTheAppVersion()
     {
         UIManager.ShowView<CreditsPrompt>(ViewLayers.Prompt);
-        Assert.Contains(Application.version, Text(UIManager.GetInstance<CreditsPrompt>(), "detailsText"));
-        Assert.DoesNotContain("[AppVersion]", Text(UIManager.GetInstance<CreditsPrompt>(), "detailsText"));
+        Assert.Contains(Application.version, Get<TextMeshProUGUI>(UIManager.GetInstance<CreditsPrompt>(), "detailsText").text);
+        Assert.DoesNotContain("[AppVersion]", Get<TextMeshProUGUI>(UIManager.GetInstance<CreditsPrompt>(), "detailsText").text);
     }
 
     [Fact]
@@ -61,21 +61,21 @@ public class FrameTests : TestBase
         UIManager.ShowView<HowToPrompt>(ViewLayers.Prompt);
         Host.Frame();
         var prompt = UIManager.GetInstance<HowToPrompt>();
-        Assert.Equal("1/3", Text(prompt, "progressionText"));
+        Assert.Equal("1/3", Get<TextMeshProUGUI>(prompt, "progressionText").text);
         Assert.Equal("Jump", Text(prompt, "Title"));
-        Assert.False(Child(prompt, "leftArrow").activeSelf);
+        Assert.False(Get<GameObject>(prompt, "leftArrow").activeSelf);
         prompt.OnPreviousClicked();
-        Assert.Equal("1/3", Text(prompt, "progressionText"));
+        Assert.Equal("1/3", Get<TextMeshProUGUI>(prompt, "progressionText").text);
         prompt.OnNextClicked();
         prompt.OnNextClicked();
         prompt.OnNextClicked();
-        Assert.Equal("3/3", Text(prompt, "progressionText"));
+        Assert.Equal("3/3", Get<TextMeshProUGUI>(prompt, "progressionText").text);
         Assert.Equal("Rescue the citizens on your way.", Text(prompt, "Description"));
-        Assert.False(Child(prompt, "rightArrow").activeSelf);
-        Assert.True(Child(prompt, "leftArrow").activeSelf);
+        Assert.False(Get<GameObject>(prompt, "rightArrow").activeSelf);
+        Assert.True(Get<GameObject>(prompt, "leftArrow").activeSelf);
         prompt.OnPreviousClicked();
-        Assert.Equal("2/3", Text(prompt, "progressionText"));
-        Assert.True(Child(prompt, "rightArrow").activeSelf);
+        Assert.Equal("2/3", Get<TextMeshProUGUI>(prompt, "progressionText").text);
+        Assert.True(Get<GameObject>(prompt, "rightArrow").activeSelf);
     }
 
     [Fact]

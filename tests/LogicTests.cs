@@ -28,7 +28,7 @@ public class LogicTests : TestBase
     {
         var warnings = new List<string>();
         Action<LogType, string> log = (type, message) => { if (type == LogType.Warning) warnings.Add(message); };
-        ParticleSystem fx = Run<ParticleSystem>();
+        ParticleSystem fx = Run<ParticleSystem>("playOnAwake", false);
         Host.Logged += log;
         Run<DebugMessageAction>("message", new TextID { term = "Prompts/QuitGameTitle" }, "type", DebugType.Warning);
         Run<ParticlePlayAction>("system", fx, "play", true);

@@ -89,17 +89,17 @@ public class ProgressTests : TestBase
         Preference.Load();
         CitizenDefinition baker = CitizenManager.Instance.GetCitizen(ECitizen.BAKER);
         var entry = Make<CitizenYearbookEntry>("CitizenYearbookEntry");
-        var picture = Child(entry, "picture").GetComponent<UnityEngine.UI.RawImage>();
+        var picture = Get<UnityEngine.UI.RawImage>(entry, "picture");
         string[] expected = { "BakerSilhouette", "Baker", "Baker", "BakerGold", "BakerGold" };
         foreach (int unlocks in new[] { 0, 1, 2, 3, 5 })
         {
             baker.Load(unlocks);
             entry.Citizen = baker;
             Assert.Equal(expected[unlocks > 3 ? 4 : unlocks], picture.texture.name);
-            Assert.Equal(unlocks == 0, Child(entry, "lockIcon").activeSelf);
-            Assert.Equal(System.Math.Min(unlocks, 3) + "/3", Child(entry, "countText").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal(unlocks == 0, Get<GameObject>(entry, "lockIcon").activeSelf);
+            Assert.Equal(System.Math.Min(unlocks, 3) + "/3", Get<TextMeshProUGUI>(entry, "countText").text);
         }
-        Assert.Equal("Citizens/Baker", Child(entry, "nameText").GetComponent<I2.Loc.Localize>().Term);
+        Assert.Equal("Citizens/Baker", Get<I2.Loc.Localize>(entry, "nameText").Term);
     }
 
     [Fact]
@@ -115,26 +115,25 @@ public class ProgressTests : TestBase
         Assert.Equal(0, manager.GetCurrentGoalCount(Resources.Load<UAchievement>("Achievements/Score")));
         var display = Make<AchievementDisplay>("AchievementDisplay");
         display.Achievement = cash;
-        Assert.Equal("600/1000", Child(display, "progression").GetComponent<TextMeshProUGUI>().text);
-        Assert.False(Child(display, "checkWrapper").activeSelf);
+        Assert.Equal("600/1000", Get<TextMeshProUGUI>(display, "progression").text);
+        Assert.False(Get<GameObject>(display, "checkWrapper").activeSelf);
 
         var toasts = new List<string>();
-        UIManager.OnShowedView += (view, info) => toasts.Add(Child((Component)view, "title").GetComponent<TextMeshProUGUI>().text);
+        UIManager.OnShowedView += (view, info) => toasts.Add(Get<TextMeshProUGUI>((Component)view, "title").text);
         manager.LogCashCollected(600);
         manager.LogUseHardJanice();
         manager.LogCashCollected(600);
         Assert.True(cash.Completed);
         Host.Frame();
         display.RefreshDisplay();
-        Assert.Equal("1000/1000", Child(display, "progression").GetComponent<TextMeshProUGUI>().text);
-        Assert.Equal("Completed", Child(display, "frame").GetComponent<UnityEngine.UI.Image>().overrideSprite.name);
+        Assert.Equal("1000/1000", Get<TextMeshProUGUI>(display, "progression").text);
+        Assert.Equal("Completed", Get<UnityEngine.UI.Image>(display, "frame").overrideSprite.name);
 
         Host.Frame();
         Assert.Single(UIManager.GetInstances(typeof(AchievementUnlockPrompt)));
-        UIManager.GetInstance<AchievementUnlockPrompt>().OnIntroEnded();
-        Host.Run(3.2f);
-        UIManager.GetInstance<AchievementUnlockPrompt>().OnIntroEnded();
-        Host.Run(3.2f);
+        Host.Run(3.7f);
+        Assert.Single(UIManager.GetInstances(typeof(AchievementUnlockPrompt)));
+        Host.Run(3.7f);
         Assert.Equal(new[] { "Saver", "Hard exit" }, toasts);
         Assert.Null(UIManager.GetInstance<AchievementUnlockPrompt>());
         Preference.Load();

@@ -65,13 +65,6 @@ public abstract class StartTestBase : TestBase
     protected static T Open<T>() where T : View { return UIManager.GetInstance<T>(); }
     protected static IView[] Views() { return UIManager.GetInstances(typeof(View)); }
 
-    // A serialized field, private ones of base classes included.
-    protected static T Get<T>(object target, string field)
-    {
-        for (Type t = target.GetType(); ; t = t.BaseType)
-            if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) return (T)f.GetValue(target);
-    }
-
     // The back key, pressed then released.
     protected static void Back()
     {
@@ -116,6 +109,10 @@ public class ScreensTests : StartTestBase
         Host.Frame();
         Assert.True(Preference.ActiveProfile.GetValue<bool>(StoryScreen.STORY_SAVE));
         Assert.Equal(new[] { "SplashScreen", "LaunchLanguageScreen", "GDPR", "LoadingScreen", "PreStoryScreen", "StoryScreen", "HomeScreen" }, shown);
+
+        // A later launch keeps the chosen language.
+        Host.Reset(dataPath);
+        Assert.Equal("French", LocalizationManager.CurrentLanguage);
     }
 
     [Theory]
@@ -323,7 +320,7 @@ public class ScreensTests : StartTestBase
         publicity.OnAdsFinished += () => finished++;
         publicity.ShowAds();
         var prompt = Open<SponsorBillboardPrompt>();
-        Assert.False(Child(prompt, "image").activeSelf);
+        Assert.False(Get<UnityEngine.UI.RawImage>(prompt, "image").gameObject.activeSelf);
         Host.Frame(); Host.Frame();
         Assert.Equal(1, finished);
         Assert.Null(Open<SponsorBillboardPrompt>());

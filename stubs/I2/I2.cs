@@ -1,5 +1,5 @@
 // Stand-in for the I2 Localization package: languages and term translations read from
-// Resources/I2Languages.json, the current language, LocalizedString and the Localize component.
+// Resources/I2Languages.json, the current language (kept in PlayerPrefs), LocalizedString and the Localize component.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,8 @@ namespace I2.Loc
         class Language { public string name { get; set; } public string code { get; set; } public bool rightToLeft { get; set; } }
         class Data { public List<Language> languages { get; set; } = new List<Language>(); public Dictionary<string, Dictionary<string, string>> terms { get; set; } = new Dictionary<string, Dictionary<string, string>>(); }
 
+        // The chosen language is kept between launches under this PlayerPrefs key.
+        const string Kept = "I2 Language";
         static Data data;
         static Language current;
 
@@ -25,7 +27,7 @@ namespace I2.Loc
                 if (data != null) return data;
                 string file = Path.Combine(Assets.Root, "I2Languages.json");
                 data = File.Exists(file) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(file)) : new Data();
-                current = data.languages.FirstOrDefault();
+                current = data.languages.FirstOrDefault(l => l.name == PlayerPrefs.GetString(Kept)) ?? data.languages.FirstOrDefault();
                 return data;
             }
         }
@@ -39,6 +41,7 @@ namespace I2.Loc
                 Language found = Loaded.languages.FirstOrDefault(l => l.name == value || l.code == value);
                 if (found == null || found == current) return;
                 current = found;
+                PlayerPrefs.SetString(Kept, found.name);
                 foreach (GameObject go in Loop.Objects.ToArray())
                     foreach (Localize l in go.GetComponents<Localize>())
                         if (l.isActiveAndEnabled) l.OnLocalize();

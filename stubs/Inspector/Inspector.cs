@@ -4,16 +4,11 @@ using System.Collections.Generic;
 
 namespace Inspector
 {
-    public enum HelpType { Warning, Error }
-
     public class InspectAttribute : Attribute
     {
-        public string Condition { get; }
-        public bool Inverted { get; }
-        public int Priority { get; }
         public InspectAttribute() { }
-        public InspectAttribute(int priority) { Priority = priority; }
-        public InspectAttribute(string condition, bool inverted = false) { Condition = condition; Inverted = inverted; }
+        public InspectAttribute(int priority) { }
+        public InspectAttribute(string condition, bool inverted = false) { }
     }
 
     public class DescriptorAttribute : Attribute
@@ -21,43 +16,20 @@ namespace Inspector
         public string Name { get; set; }
         public string Description { get; set; }
         public DescriptorAttribute() { }
-        public DescriptorAttribute(string name) { Name = name; }
+        public DescriptorAttribute(string name) { }
     }
+
+    public enum HelpType { Warning, Error }
 
     public class HelpAttribute : Attribute
     {
-        public string Method { get; }
-        public HelpType Type { get; }
-        public string Message { get; }
-        public HelpAttribute(string method) { Method = method; }
-        public HelpAttribute(HelpType type, string message) { Type = type; Message = message; }
+        public HelpAttribute(string method) { }
+        public HelpAttribute(HelpType type, string message) { }
     }
-
-    public class RestrictAttribute : Attribute
-    {
-        public string Method { get; }
-        public RestrictAttribute(string method) { Method = method; }
-    }
-
-    public class ExpandableAttribute : Attribute
-    {
-        public bool Expanded { get; }
-        public ExpandableAttribute(bool expanded = true) { Expanded = expanded; }
-    }
-
-    public class EnumAttribute : Attribute
-    {
-        public bool Masked { get; }
-        public EnumAttribute(bool masked) { Masked = masked; }
-    }
-
-    public class RangeValueAttribute : Attribute
-    {
-        public float Min { get; }
-        public float Max { get; }
-        public RangeValueAttribute(float min, float max) { Min = min; Max = max; }
-    }
-
+    public class RestrictAttribute : Attribute { public RestrictAttribute(string method) { } }
+    public class ExpandableAttribute : Attribute { public ExpandableAttribute(bool expanded = true) { } }
+    public class EnumAttribute : Attribute { public EnumAttribute(bool masked) { } }
+    public class RangeValueAttribute : Attribute { public RangeValueAttribute(float min, float max) { } }
     public class AdvancedInspectorAttribute : Attribute { }
     public class CreateDerivedAttribute : Attribute { }
     public class BypassAttribute : Attribute { }

@@ -81,15 +81,12 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         string id { get; }
-        string userName { get; }
-        bool authenticated { get; }
     }
 
     public interface IScore
     {
         string userID { get; }
         long value { get; }
-        int rank { get; }
     }
 }
 
@@ -102,15 +99,12 @@ namespace UnityEngine
         class User : ILocalUser
         {
             public string id { get { return "local"; } }
-            public string userName { get { return "Player"; } }
-            public bool authenticated { get { return true; } }
         }
 
         class Score : IScore
         {
             public string userID { get; set; }
             public long value { get; set; }
-            public int rank { get; set; }
         }
 
         static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
@@ -129,7 +123,6 @@ namespace UnityEngine
         public static void LoadScores(string board, Action<IScore[]> callback)
         {
             Score[] best = boards.TryGetValue(board, out List<Score> scores) ? scores.OrderByDescending(s => s.value).ToArray() : new Score[0];
-            for (int i = 0; i < best.Length; i++) best[i].rank = i + 1;
             callback?.Invoke(best);
         }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad }
+    public enum EaseType { easeInOutQuad }
     public enum LoopType { none }
 
     Hashtable args;
@@ -48,16 +48,8 @@ public class iTween : MonoBehaviour
         foreach (iTween tween in target.GetComponents<iTween>()) Destroy(tween);
     }
 
-    static float Ease(EaseType type, float t)
-    {
-        switch (type)
-        {
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return t * (2 - t);
-            case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-            default: return t;
-        }
-    }
+    // The one ease type the game names.
+    static float Ease(float t) { return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t; }
 
     void Message(string key, object value)
     {
@@ -73,7 +65,7 @@ public class iTween : MonoBehaviour
         if (shake)
             transform.localPosition = t < 1 ? start + Vector3.Scale(amount, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f))) * (1 - t) : start;
         else
-            Message("onupdate", from + (to - from) * Ease(args.ContainsKey("easeType") ? (EaseType)args["easeType"] : EaseType.easeInOutQuad, t));
+            Message("onupdate", from + (to - from) * Ease(t));
         if (t < 1) return;
         Destroy(this);
         enabled = false;

@@ -13,7 +13,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type) { return Assets.Load(path, type); }
         public static T[] LoadAll<T>(string path) where T : Object
         {
@@ -36,7 +35,7 @@ namespace UnityEngine
             {
                 string file = Path.Combine(Root, path + ".json");
                 if (File.Exists(file)) asset = Parse(JsonDocument.Parse(File.ReadAllText(file)).RootElement);
-                else if (typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite))
+                else if (typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite) || type == typeof(AudioClip))
                     asset = (Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type);
                 else return null;
                 asset.name = Path.GetFileName(path);
@@ -73,7 +72,7 @@ namespace UnityEngine
             GameObject root;
             try { root = Build(json, null, fields); }
             finally { Building = was; }
-            foreach (var (component, data) in fields) SetFields(component, data, root);
+            foreach (var (component, data) in fields) SetFields(component, data, component.gameObject);
             return root;
         }
 
@@ -112,12 +111,6 @@ namespace UnityEngine
             return t.IsSerializable || (t.IsValueType && t.Namespace == "UnityEngine");
         }
 
-        static bool IsEngineType(Type t)
-        {
-            string ns = t.Namespace ?? "";
-            return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && (ns.StartsWith("UnityEngine") || ns == "TMPro" || ns.StartsWith("I2"));
-        }
-
         // Serialized fields as Unity leaves them: no null string, array, list or serializable class.
         internal static void FillDefaults(object target, int depth = 0)
         {
@@ -137,22 +130,15 @@ namespace UnityEngine
             }
         }
 
-        static void SetFields(object target, JsonElement json, GameObject root)
+        // Only the fields the data names; an object field left out stays null, as in Unity.
+        static void SetFields(object target, JsonElement json, GameObject owner)
         {
             foreach (FieldInfo f in SerializedFields(target.GetType()))
-            {
-                if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, Convert(value, f.FieldType, root));
-                else if (root != null && target is Component owner && IsEngineType(f.FieldType) && !(Object)f.GetValue(target))
-                {
-                    GameObject blank = new GameObject(f.Name);
-                    blank.transform.SetParent(owner.transform, false);
-                    f.SetValue(target, f.FieldType == typeof(GameObject) ? blank : blank.GetComponent(f.FieldType) ?? blank.AddComponent(f.FieldType));
-                }
-            }
+                if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, Convert(value, f.FieldType, owner));
             if (target is Behaviour b && json.TryGetProperty("enabled", out JsonElement enabled)) b.enabled = enabled.GetBoolean();
         }
 
-        static object Convert(JsonElement v, Type t, GameObject root)
+        static object Convert(JsonElement v, Type t, GameObject owner)
         {
             if (v.ValueKind == JsonValueKind.Null) return null;
             if (t == typeof(string)) return v.GetString();
@@ -162,14 +148,16 @@ namespace UnityEngine
             {
                 string path = v.GetString();
                 if (!path.StartsWith("#")) return Load(path, t);
-                GameObject found = root.GetComponentsInChildren<Transform>(true).First(x => x.name == path.Substring(1)).gameObject;
+                // "#Name": the named object under the field's owner, else anywhere in its prefab.
+                GameObject found = owner.GetComponentsInChildren<Transform>(true).Concat(owner.transform.root.GetComponentsInChildren<Transform>(true))
+                    .First(x => x.name == path.Substring(1)).gameObject;
                 return t == typeof(GameObject) ? found : found.GetComponent(t);
             }
             if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 Type element = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                 IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                foreach (JsonElement e in v.EnumerateArray()) items.Add(Convert(e, element, root));
+                foreach (JsonElement e in v.EnumerateArray()) items.Add(Convert(e, element, owner));
                 if (!t.IsArray) return items;
                 Array array = Array.CreateInstance(element, items.Count);
                 items.CopyTo(array, 0);
@@ -185,9 +173,9 @@ namespace UnityEngine
             {
                 Type[] kv = t.BaseType.GetGenericArguments();
                 foreach (JsonProperty p in v.EnumerateObject())
-                    dictionary[kv[0].IsEnum ? Enum.Parse(kv[0], p.Name) : System.Convert.ChangeType(p.Name, kv[0])] = Convert(p.Value, kv[1], root);
+                    dictionary[kv[0].IsEnum ? Enum.Parse(kv[0], p.Name) : System.Convert.ChangeType(p.Name, kv[0])] = Convert(p.Value, kv[1], owner);
             }
-            else { FillDefaults(result); SetFields(result, v, root); }
+            else { FillDefaults(result); SetFields(result, v, owner); }
             return result;
         }
 

@@ -48,19 +48,20 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static string PlayedMovie { get; internal set; }
-        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { PlayedMovie = path; }
+        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { }
     }
 
     public static class PlayerPrefs
     {
         static string File { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
-        static Dictionary<string, int> Read()
+        static Dictionary<string, string> Read()
         {
-            return System.IO.File.Exists(File) ? JsonSerializer.Deserialize<Dictionary<string, int>>(System.IO.File.ReadAllText(File)) : new Dictionary<string, int>();
+            return System.IO.File.Exists(File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(File)) : new Dictionary<string, string>();
         }
         public static bool HasKey(string key) { return Read().ContainsKey(key); }
-        public static void SetInt(string key, int value)
+        public static string GetString(string key) { return Read().TryGetValue(key, out string value) ? value : ""; }
+        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
+        public static void SetString(string key, string value)
         {
             var all = Read();
             all[key] = value;
@@ -106,7 +107,6 @@ namespace UnityEngine
         public static void InitState(int seed) { random = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-        public static float value { get { return (float)random.NextDouble(); } }
     }
 
     // Layer names come from the project settings data file Resources/ProjectSettings.json.
@@ -125,10 +125,9 @@ namespace UnityEngine
         public static int NameToID(string name) { return Array.IndexOf(LayerMask.Names("sortingLayers"), name); }
     }
 
-    public class Texture : Object { public int width; public int height; }
+    public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class Sprite : Object { public Texture2D texture; }
-    public class Material : Object { }
+    public class Sprite : Object { }
 
     public class Renderer : Component
     {
@@ -209,13 +208,27 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName == name; }
     }
 
-    // Records its triggers and state; the host sets the state it reports.
+    // An event of the clip that a trigger starts: the method sent to the object after that time.
+    [Serializable]
+    public class AnimationClipEvent
+    {
+        public string trigger;
+        public float seconds;
+        public string method;
+    }
+
+    // Records its triggers and state, and sends its clips' events; the host sets the state it reports.
     public class Animator : Behaviour
     {
         public readonly List<string> Triggers = new List<string>();
+        public List<AnimationClipEvent> events;
         public AnimatorStateInfo State;
         public AnimatorStateInfo NextState;
-        public void SetTrigger(string name) { Triggers.Add(name); }
+        public void SetTrigger(string name)
+        {
+            Triggers.Add(name);
+            foreach (AnimationClipEvent e in events.Where(e => e.trigger == name)) Loop.Invoke(this, () => gameObject.SendMessage(e.method), e.seconds);
+        }
         public void Play(int stateNameHash) { State.normalizedTime = 0; }
         public void CrossFade(string stateName, float transitionDuration) { NextState.stateName = stateName; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return State; }
@@ -237,11 +250,13 @@ namespace UnityEngine
         public void Stop() { endsAt = -1; }
     }
 
-    // Plays for its duration.
+    // Plays for its duration, from awake unless playOnAwake is off.
     public class ParticleSystem : Component
     {
         public float duration = 1;
+        public bool playOnAwake = true;
         float endsAt = -1;
+        void Awake() { if (playOnAwake) Play(); }
         public bool isPlaying { get { return endsAt >= 0 && Time.time < endsAt; } }
         public bool IsAlive() { return isPlaying; }
         public void Play(bool withChildren = true) { endsAt = Time.time + duration; }
@@ -251,7 +266,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1;
         public bool isKinematic;
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { velocity += force; }
     }

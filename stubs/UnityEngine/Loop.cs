@@ -16,8 +16,6 @@ namespace UnityEngine
         internal float resumeAt;
         internal bool done;
 
-        internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
-
         // Runs until the next yield that waits; a nested IEnumerator runs at once inside it.
         internal void Advance()
         {
@@ -56,7 +54,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
+        static readonly List<(Component owner, Action call, float at)> invokes = new List<(Component, Action, float)>();
         static readonly List<(Object target, float at)> destroys = new List<(Object, float)>();
         static readonly HashSet<Component> started = new HashSet<Component>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -139,8 +137,7 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.Where(c => c.owner == owner && match(c)).ToArray()) { co.done = true; coroutines.Remove(co); }
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time) { invokes.Add((owner, method, Time.time + time)); }
-        internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(i => i.owner == owner); }
+        internal static void Invoke(Component owner, Action call, float time) { invokes.Add((owner, call, Time.time + time)); }
 
         internal static void Destroy(Object target, float delay)
         {
@@ -184,7 +181,7 @@ namespace UnityEngine
             foreach (var due in invokes.Where(i => i.at <= Time.time).ToArray())
             {
                 invokes.Remove(due);
-                if (due.owner) Send(due.owner, due.method);
+                if (due.owner) due.call();
             }
             foreach (Behaviour b in Live()) if (started.Contains(b)) Send(b, "Update");
             Resume(false);

@@ -151,7 +151,6 @@ namespace UnityEngine
             return default(T);
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -178,11 +177,8 @@ namespace UnityEngine
             return Loop.StartCoroutine(this, (IEnumerator)Loop.Send(this, methodName), methodName);
         }
         public void StopCoroutine(string methodName) { Loop.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Loop.StopCoroutines(this, c => c.Runs(routine)); }
         public void StopCoroutine(Coroutine routine) { Loop.StopCoroutines(this, c => c == routine); }
-        public void StopAllCoroutines() { Loop.StopCoroutines(this, c => true); }
-        public void Invoke(string methodName, float time) { Loop.Invoke(this, methodName, time); }
-        public void CancelInvoke() { Loop.CancelInvoke(this); }
+        public void Invoke(string methodName, float time) { Loop.Invoke(this, () => Loop.Send(this, methodName), time); }
     }
 
     public class ScriptableObject : Object

@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -75,7 +74,6 @@ namespace UnityEngine
     public struct DrivenRectTransformTracker
     {
         public void Add(Object driver, RectTransform rectTransform, DrivenTransformProperties properties) { }
-        public void Clear() { }
     }
 
     public class RectTransform : Transform

@@ -9,12 +9,7 @@ namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-    }
+    public class CanvasGroup : Behaviour { }
 
     public class Canvas : Behaviour { }
 }
@@ -28,7 +23,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 
@@ -36,14 +30,13 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T>> listeners = new List<UnityAction<T>>();
         public void AddListener(UnityAction<T> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T> call) { listeners.Remove(call); }
         public void Invoke(T value) { foreach (UnityAction<T> call in listeners.ToArray()) call(value); }
     }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData { public Vector2 position; }
+    public class PointerEventData { }
     public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
