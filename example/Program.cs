@@ -2,8 +2,11 @@
 // scene files would, runs frames, prints the views shown and closed and the Debug lines, and reads
 // commands on standard input:
 //   <Component>.<member path> [value]   call a method, or set (or print) a field or property, on
-//                                       the first live component of that type
+//                                       the first live component of that type, or else a static
+//                                       member of a type of that name
 //   touch <object name>                 deliver the character's contact to that object
+//   leave <object name>                 end the character's contact with that object
+//   back                                press the back key for a frame
 //   wait <seconds>                      run frames
 // End of input or Application.Quit ends it. The optional argument is the save folder (a new one
 // by default, so a run is a first launch).
@@ -38,7 +41,8 @@ public static class Program
             try
             {
                 if (words[0] == "wait") Host.Run(float.Parse(words[1]));
-                else if (words[0] == "touch") Touch(words[1]);
+                else if (words[0] == "touch" || words[0] == "leave") Contact(words[1], words[0] == "touch" ? "Enter" : "Exit");
+                else if (words[0] == "back") { Host.SetKey(KeyCode.Escape, true); Host.Frame(); Host.SetKey(KeyCode.Escape, false); }
                 else Call(words[0].Split('.'), words.Length > 1 ? words[1] : null);
             }
             catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
@@ -64,12 +68,13 @@ public static class Program
 
     static GameObject Instantiate(string prefab) { return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)); }
 
-    static void Touch(string name)
+    // The character's contact with the object begins ("Enter") or ends ("Exit").
+    static void Contact(string name, string phase)
     {
         GameObject target = Host.Objects.First(o => o.activeInHierarchy && (o.name == name || o.name == name + "(Clone)"));
         Collider2D character = MainCharacter.Instance.GetComponent<Collider2D>();
-        Host.Send(target, "OnTriggerEnter2D", character);
-        Host.Send(target, "OnCollisionEnter2D", new Collision2D
+        Host.Send(target, "OnTrigger" + phase + "2D", character);
+        Host.Send(target, "OnCollision" + phase + "2D", new Collision2D
         {
             collider = character,
             contacts = new[] { new ContactPoint2D { point = target.transform.position, normal = target.transform.up } },
@@ -78,25 +83,28 @@ public static class Program
 
     static void Call(string[] path, string value)
     {
+        // No live component of that name: a type of that name among the game's and the stand-in's,
+        // whose static member is reached with a null instance.
         object target = Host.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>())
-            .First(c => c.GetType().Name == path[0]);
-        for (int i = 1; i < path.Length - 1; i++) target = Get(target, path[i]);
+            .FirstOrDefault(c => c.GetType().Name == path[0]);
+        Type type = target?.GetType() ?? typeof(MenuManager).Assembly.GetTypes().Concat(typeof(Host).Assembly.GetTypes()).First(t => t.Name == path[0]);
+        for (int i = 1; i < path.Length - 1; i++) type = (target = Get(type, target, path[i])).GetType();
         string member = path[path.Length - 1];
-        MethodInfo method = target.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == (value == null ? 0 : 1));
+        MethodInfo method = type.GetMethods(Members).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == (value == null ? 0 : 1));
         if (method != null)
         {
             object result = method.Invoke(target, value == null ? null : new[] { Convert(value, method.GetParameters()[0].ParameterType) });
             if (result != null) Console.WriteLine(result);
         }
-        else if (value == null) Console.WriteLine(Get(target, member));
-        else if (target.GetType().GetProperty(member, Members) is PropertyInfo property) property.SetValue(target, Convert(value, property.PropertyType));
-        else target.GetType().GetField(member, Members).SetValue(target, Convert(value, target.GetType().GetField(member, Members).FieldType));
+        else if (value == null) Console.WriteLine(Get(type, target, member));
+        else if (type.GetProperty(member, Members) is PropertyInfo property) property.SetValue(target, Convert(value, property.PropertyType));
+        else type.GetField(member, Members).SetValue(target, Convert(value, type.GetField(member, Members).FieldType));
     }
 
-    static object Get(object target, string member)
+    static object Get(Type type, object target, string member)
     {
-        PropertyInfo property = target.GetType().GetProperty(member, Members);
-        return property != null ? property.GetValue(target) : target.GetType().GetField(member, Members).GetValue(target);
+        PropertyInfo property = type.GetProperty(member, Members);
+        return property != null ? property.GetValue(target) : type.GetField(member, Members).GetValue(target);
     }
 
     static object Convert(string value, Type type)
