@@ -4,7 +4,8 @@
 //   <Component>.<member path> [value]   call a method, or set (or print) a field or property, on
 //                                       the first live component of that type, or else a static
 //                                       member of a type of that name
-//   touch <object name>                 deliver the character's contact to that object
+//   touch <object name>                 deliver the character's contact to that object (or
+//                                       <parent>/<object name> where the name repeats)
 //   leave <object name>                 end the character's contact with that object
 //   back                                press the back key for a frame
 //   wait <seconds>                      run frames
@@ -68,10 +69,14 @@ public static class Program
 
     static GameObject Instantiate(string prefab) { return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)); }
 
-    // The character's contact with the object begins ("Enter") or ends ("Exit").
+    // The character's contact with the object begins ("Enter") or ends ("Exit"); "Parent/Child"
+    // names an object whose name repeats by its parent's.
     static void Contact(string name, string phase)
     {
-        GameObject target = Host.Objects.First(o => o.activeInHierarchy && (o.name == name || o.name == name + "(Clone)"));
+        string[] names = name.Split('/');
+        string last = names[names.Length - 1];
+        GameObject target = Host.Objects.First(o => o.activeInHierarchy && (o.name == last || o.name == last + "(Clone)")
+            && (names.Length == 1 || o.transform.parent != null && o.transform.parent.name == names[0]));
         Collider2D character = MainCharacter.Instance.GetComponent<Collider2D>();
         Host.Send(target, "OnTrigger" + phase + "2D", character);
         Host.Send(target, "OnCollision" + phase + "2D", new Collision2D
