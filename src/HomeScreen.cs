@@ -23,6 +23,7 @@ public class HomeScreen : View
 
 	public void OnShopClick()
 	{
+		UIManager.ShowView<ShopScreen>(ViewLayers.Main);
 	}
 
     public void OnMenuClick()

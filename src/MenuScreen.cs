@@ -1,9 +1,22 @@
 using UI;
+using UnityEngine;
 
 /// <summary>
-/// The menu: the leaderboard, the languages, the credits and the how-to; back goes home.
+/// The menu: the yearbook, the achievements, the leaderboard, the languages, the credits and the
+/// how-to; back goes home.
 /// </summary>
 public class MenuScreen : View {
+    [SerializeField]
+    private AchievementDisplay[] achievementDisplays = new AchievementDisplay[0];
+    [SerializeField]
+    private UAchievement[] achievements = new UAchievement[0];
+
+    private void Start() {
+        for (int i = 0; i < this.achievementDisplays.Length; i++) {
+            this.achievementDisplays[i].Achievement = this.achievements[i];
+        }
+    }
+
     public void OnLeaderboardClick() {
         UIManager.ShowView<LeaderboardScreen>(ViewLayers.Main);
     }

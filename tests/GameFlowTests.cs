@@ -57,6 +57,12 @@ public class GameFlowTests : StartTestBase
 
         Open<ResultPromptWin>().OnContinue();
         RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
+        // The menu's yearbook and achievements show the run.
+        Open<HomeScreen>().OnMenuClick();
+        Host.Frame();
+        var entry = Open<MenuScreen>().GetComponentsInChildren<CitizenYearbookEntry>().Single(e => e.Citizen == CitizenManager.Instance.GetCitizen(citizen));
+        Assert.Equal("1/3", Get<TextMeshProUGUI>(entry, "countText").text);
+        Assert.Equal("500/500", Get<TextMeshProUGUI>(Open<MenuScreen>().GetComponentsInChildren<AchievementDisplay>()[2], "progression").text);
     }
 
     [Fact]
@@ -163,13 +169,11 @@ public class GameFlowTests : StartTestBase
     [Fact]
     public void ShopTileShowsLockedUnlockedAndOutOfStockAndBuysThroughThePrompt()
     {
-        Launch();
+        Home().OnShopClick();
         Host.Frame();
-        var magnet = Make<ShopItemDisplay>("ShopItemDisplay");
-        magnet.Item = Magnet;
+        var tiles = Open<ShopScreen>().GetComponentsInChildren<ShopItemDisplay>();
+        ShopItemDisplay jetpack = tiles[0], magnet = tiles[1];
         AssertShop(magnet, locked: true, outOfStock: false, greyed: true);
-        var jetpack = Make<ShopItemDisplay>("ShopItemDisplay");
-        jetpack.Item = Jetpack;
         AssertShop(jetpack, locked: false, outOfStock: false, greyed: false);
         Assert.Equal("300", Get<TextMeshProUGUI>(jetpack, "priceText").text);
         Jetpack.Quantity = 0;
@@ -178,7 +182,8 @@ public class GameFlowTests : StartTestBase
         ScoreManager.Cash = 299;
         Get<UButton>(jetpack, "button").onClick.Invoke();
         var prompt = Open<PowerupInfoPrompt>();
-        Assert.Same(Jetpack, PowerupInfoPrompt.ItemToPurchase);
+        Host.Frame();
+        Assert.Equal("Hairspray", Get<TextMeshProUGUI>(prompt, "titleText").text);
         prompt.Buy();
         Assert.Equal(299, ScoreManager.Cash);
         Assert.NotNull(Open<PowerupInfoPrompt>());
@@ -203,7 +208,7 @@ public class GameFlowTests : StartTestBase
     static GachaMachinePrompt Gacha(int tokens)
     {
         ScoreManager.GachaToken = tokens;
-        UIManager.ShowView<GachaMachinePrompt>(ViewLayers.Prompt);
+        HUD.Instance.OnGachaClick();
         Host.Run(0.1f);
         return Open<GachaMachinePrompt>();
     }

@@ -8,6 +8,7 @@ using Xunit;
 public class ProgressTests : TestBase
 {
     static Item Jetpack { get { return InventoryManager.Instance.GetItem(EItem.JETPACK); } }
+    static T[] Menu<T>() { return Object.Instantiate(Resources.Load<GameObject>("UI/MenuScreen")).GetComponentsInChildren<T>(); }
 
     [Fact]
     public void InventoryTakesDefaultsSavesResetsAndDeactivates()
@@ -88,7 +89,7 @@ public class ProgressTests : TestBase
     {
         Preference.Load();
         CitizenDefinition baker = CitizenManager.Instance.GetCitizen(ECitizen.BAKER);
-        var entry = Make<CitizenYearbookEntry>("CitizenYearbookEntry");
+        var entry = Menu<CitizenYearbookEntry>()[0];
         var picture = Get<UnityEngine.UI.RawImage>(entry, "picture");
         string[] expected = { "BakerSilhouette", "Baker", "Baker", "BakerGold", "BakerGold" };
         foreach (int unlocks in new[] { 0, 1, 2, 3, 5 })
@@ -113,7 +114,7 @@ public class ProgressTests : TestBase
         Assert.Equal(600, manager.GetCurrentGoalCount(cash));
         Assert.Equal(0.6f, manager.GetProgressionPercentage(cash), 3);
         Assert.Equal(0, manager.GetCurrentGoalCount(Resources.Load<UAchievement>("Achievements/Score")));
-        var display = Make<AchievementDisplay>("AchievementDisplay");
+        var display = Menu<AchievementDisplay>()[0];
         display.Achievement = cash;
         Assert.Equal("600/1000", Get<TextMeshProUGUI>(display, "progression").text);
         Assert.False(Get<GameObject>(display, "checkWrapper").activeSelf);
@@ -127,7 +128,7 @@ public class ProgressTests : TestBase
         Host.Frame();
         display.RefreshDisplay();
         Assert.Equal("1000/1000", Get<TextMeshProUGUI>(display, "progression").text);
-        Assert.Equal("Completed", Get<UnityEngine.UI.Image>(display, "frame").overrideSprite.name);
+        Assert.Equal("AchievementCompleted", Get<UnityEngine.UI.Image>(display, "frame").overrideSprite.name);
 
         Host.Frame();
         Assert.Single(UIManager.GetInstances(typeof(AchievementUnlockPrompt)));

@@ -1,4 +1,6 @@
+using TMPro;
 using UI;
+using UnityEngine;
 
 namespace App.Views {
     /// <summary>
@@ -6,6 +8,16 @@ namespace App.Views {
     /// </summary>
     public class PowerupInfoPrompt : View {
         public static Item ItemToPurchase;
+
+        [SerializeField]
+        private TextMeshProUGUI titleText;
+        [SerializeField]
+        private TextMeshProUGUI priceText;
+
+        private void Start() {
+            this.titleText.text = ItemToPurchase.Title;
+            this.priceText.text = ItemToPurchase.Price.ToString();
+        }
 
         /// <summary>
         /// Refused when cash is short.
