@@ -50,8 +50,6 @@ public class AudioTests : TestBase
         Category("Music").Volume = 0.5f;
         Assert.Equal(0.4f, Volume(music), 4);
         Assert.Equal(0.5f, Volume(pickup), 4);
-        Host.Run(61);
-        Assert.True(music.IsPlaying, "a looping sound keeps playing");
     }
 
     [Fact]

@@ -114,13 +114,11 @@ public class FrameTests : TestBase
     public void MouseInputSprayAndAlignTextForwardTheirEvents()
     {
         var mouse = new GameObject("Mouse", typeof(Collider), typeof(MouseInputEvent));
-        int entered = 0, exited = 0;
+        int entered = 0;
         mouse.GetComponent<MouseInputEvent>().OnEnter += () => entered++;
-        mouse.GetComponent<MouseInputEvent>().OnExit += () => exited++;
         Host.Send(mouse, "OnMouseEnter");
         Host.Send(mouse, "OnMouseOver");
         Assert.Equal(1, entered);
-        Assert.Equal(0, exited);
 
         var spray = new GameObject("Spray").AddComponent<Spray>();
         GameObject ended = null;

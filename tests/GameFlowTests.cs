@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The game scene's jobs (15, 19, 22, 24, 28, 29, 32), from Start on the home screen.
+// The game scene's jobs (rescue, exit machine, checkpoint, billboard, inventory, shop, gacha), from
+// Start on the home screen.
 public class GameFlowTests : StartTestBase
 {
     static Item Jetpack { get { return InventoryManager.Instance.GetItem(EItem.JETPACK); } }
@@ -101,7 +102,6 @@ public class GameFlowTests : StartTestBase
         Back();
         Assert.Null(Open<CheckpointPrompt>());
         Assert.NotNull(Open<ResultPromptFail>());
-        TimeManager.SetTarget(1f);
     }
 
     [Fact]

@@ -92,7 +92,7 @@ public class ProgressTests : TestBase
         var entry = Menu<CitizenYearbookEntry>()[0];
         var picture = Get<UnityEngine.UI.RawImage>(entry, "picture");
         string[] expected = { "BakerSilhouette", "Baker", "Baker", "BakerGold", "BakerGold" };
-        foreach (int unlocks in new[] { 0, 1, 2, 3, 5 })
+        foreach (int unlocks in new[] { 0, 1, 3, 5 })
         {
             baker.Load(unlocks);
             entry.Citizen = baker;

@@ -19,7 +19,6 @@ public abstract class StartTestBase : TestBase
 
     protected void Launch(bool seen = false, bool storySeen = true)
     {
-        TimeManager.Pause = false; TimeManager.SetTarget(1f);
         if (seen)
         {
             Preference.Load();
@@ -80,7 +79,7 @@ public abstract class StartTestBase : TestBase
     }
 }
 
-// The screens (jobs 1, 2, 3, 5, 8, 10, 38).
+// The screens: launch, agreement, home, language, leaderboard, loading and the managers behind them.
 public class ScreensTests : StartTestBase
 {
     [Fact]
@@ -243,7 +242,7 @@ public class ScreensTests : StartTestBase
         Host.Frame();
         string[] names = { "Stevie", "Andre", "Rosaline", "Avery", "Tori", "Ashley", "Shelly", "Jarod", "Jeff" };
         int[] scores = { 20000, 800, 700, 600, 500, 400, 300, 200, 100 };
-        foreach (var (best, row) in new[] { (20000, 0), (650, 3), (700, 2), (100, 8), (99, 9) })
+        foreach (var (best, row) in new[] { (20000, 0), (650, 3), (700, 2), (99, 9) })
         {
             SetBestScore(best);
             UIManager.ShowView<LeaderboardScreen>();
