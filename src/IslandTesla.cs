@@ -1,14 +1,17 @@
 /// <summary>
 /// An island that is safe once it has been tapped.
 /// </summary>
-public class IslandTesla : Island {
-    private bool tapped;
+public class IslandTesla : Island
+{
+	private bool tapped;
 
-    public bool IsSafe() {
-        return this.tapped;
-    }
+	public bool IsSafe()
+	{
+		return tapped;
+	}
 
-    private void OnMouseUpAsButton() {
-        this.tapped = true;
-    }
+	private void OnMouseUpAsButton()
+	{
+		tapped = true;
+	}
 }

@@ -3,78 +3,93 @@ using UnityEngine;
 /// <summary>
 /// Puts its prefab in its module as its child when it wakes.
 /// </summary>
-public class Spawner : MonoBehaviour {
-    public GameObject prefab;
+public class Spawner : MonoBehaviour
+{
+	public GameObject prefab;
 
-    protected GameObject spawned;
+	protected GameObject spawned;
 
-    /// <summary>
-    /// Whether its object has gone from its module.
-    /// </summary>
-    public bool Disabled { get; private set; }
+	/// <summary>
+	/// Whether its object has gone from its module.
+	/// </summary>
+	public bool Disabled { get; private set; }
 
-    protected virtual void Awake() {
-        if (this.prefab != null) {
-            this.spawned = Instantiate(this.prefab, this.transform);
-        }
-    }
+	protected virtual void Awake()
+	{
+		if (prefab != null)
+		{
+			spawned = Instantiate(prefab, transform);
+		}
+	}
 
-    public virtual void DisableFromModule() {
-        this.Disabled = true;
-    }
+	public virtual void DisableFromModule()
+	{
+		Disabled = true;
+	}
 }
 
-public class SpawnerMoney : Spawner {
-    public int amount = 100;
+public class SpawnerMoney : Spawner
+{
+	public int amount = 100;
 }
 
-public class SpawnerBlackHole : Spawner {
-    public bool fullyAttractPlayer;
-    public float attractionForce = 5.0f;
-    public float gravityRadius = 3.0f;
+public class SpawnerBlackHole : Spawner
+{
+	public bool fullyAttractPlayer;
+	public float attractionForce = 5.0f;
+	public float gravityRadius = 3.0f;
 }
 
-public class SpawnerTrampoline : Spawner {
-    public float impulsionForce = 10.0f;
+public class SpawnerTrampoline : Spawner
+{
+	public float impulsionForce = 10.0f;
 }
 
-public class SpawnerIsland : Spawner {
-    public Island instance;
+public class SpawnerIsland : Spawner
+{
+	public Island instance;
 
-    protected override void Awake() {
-        base.Awake();
-        this.instance = this.spawned.GetComponent<Island>();
-        this.instance.islandSpawner = this;
-    }
+	protected override void Awake()
+	{
+		base.Awake();
+		instance = spawned.GetComponent<Island>();
+		instance.islandSpawner = this;
+	}
 }
 
 /// <summary>
 /// Spawns the citizen that the CitizenManager picks; none once every citizen has spawned.
 /// </summary>
-public class SpawnerCitizen : Spawner {
-    private ECitizen citizen;
+public class SpawnerCitizen : Spawner
+{
+	private ECitizen citizen;
 
-    protected override void Awake() {
-        this.citizen = Manager<CitizenManager>.Instance.GetAndSpawnRandomCitizen();
-        if (this.citizen != ECitizen.NONE) {
-            this.prefab = Manager<CitizenManager>.Instance.GetCitizen(this.citizen).prefab;
-            base.Awake();
-        }
-    }
+	protected override void Awake()
+	{
+		citizen = Manager<CitizenManager>.Instance.GetAndSpawnRandomCitizen();
+		if (citizen != ECitizen.NONE)
+		{
+			prefab = Manager<CitizenManager>.Instance.GetCitizen(citizen).prefab;
+			base.Awake();
+		}
+	}
 
-    public bool HasCitizen() {
-        return this.citizen != ECitizen.NONE;
-    }
+	public bool HasCitizen()
+	{
+		return citizen != ECitizen.NONE;
+	}
 
-    /// <summary>
-    /// The 1-based HUD slot of its citizen.
-    /// </summary>
-    public int GetCitizenID() {
-        return (int)this.citizen;
-    }
+	/// <summary>
+	/// The 1-based HUD slot of its citizen.
+	/// </summary>
+	public int GetCitizenID()
+	{
+		return (int)citizen;
+	}
 
-    public override void DisableFromModule() {
-        base.DisableFromModule();
-        Manager<CitizenManager>.Instance.CollectCitizen(this.citizen);
-    }
+	public override void DisableFromModule()
+	{
+		base.DisableFromModule();
+		Manager<CitizenManager>.Instance.CollectCitizen(citizen);
+	}
 }

@@ -3,5 +3,6 @@ using UnityEngine;
 /// <summary>
 /// A passage between two modules.
 /// </summary>
-public class TransitionPoint : MonoBehaviour {
+public class TransitionPoint : MonoBehaviour
+{
 }

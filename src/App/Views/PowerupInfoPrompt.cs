@@ -2,11 +2,13 @@ using TMPro;
 using UI;
 using UnityEngine;
 
-namespace App.Views {
+namespace App.Views
+{
     /// <summary>
     /// Offers one more of an item for its price in cash; a locked item is unlocked by it.
     /// </summary>
-    public class PowerupInfoPrompt : View {
+    public class PowerupInfoPrompt : View
+    {
         public static Item ItemToPurchase;
 
         [SerializeField]
@@ -14,20 +16,24 @@ namespace App.Views {
         [SerializeField]
         private TextMeshProUGUI priceText;
 
-        private void Start() {
-            this.titleText.text = ItemToPurchase.Title;
-            this.priceText.text = ItemToPurchase.Price.ToString();
+        private void Start()
+        {
+            titleText.text = ItemToPurchase.Title;
+            priceText.text = ItemToPurchase.Price.ToString();
         }
 
         /// <summary>
         /// Refused when cash is short.
         /// </summary>
-        public void Buy() {
-            if (ScoreManager.Cash < ItemToPurchase.Price) {
+        public void Buy()
+        {
+            if (ScoreManager.Cash < ItemToPurchase.Price)
+            {
                 return;
             }
             ScoreManager.Cash -= ItemToPurchase.Price;
-            if (!ItemToPurchase.Unlocked) {
+            if (!ItemToPurchase.Unlocked)
+            {
                 ItemToPurchase.Unlocked = true;
             }
             ItemToPurchase.Quantity++;
@@ -36,7 +42,8 @@ namespace App.Views {
             UIManager.CloseView(this);
         }
 
-        public override void Back() {
+        public override void Back()
+        {
             UIManager.CloseView(this);
         }
     }
