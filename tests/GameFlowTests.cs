@@ -165,6 +165,7 @@ public class GameFlowTests : StartTestBase
     {
         Launch();
         Host.Frame();
+        Magnet.Unlocked = false; // as an older save holds it
         var magnet = Make<ShopItemDisplay>("ShopItemDisplay");
         magnet.Item = Magnet;
         AssertShop(magnet, locked: true, outOfStock: false, greyed: true);
@@ -225,24 +226,24 @@ public class GameFlowTests : StartTestBase
         bool tokensWon = false, itemsWon = false;
         for (int i = 0; i < 30; i++)
         {
-            int tokens = ScoreManager.GachaToken, items = Jetpack.Quantity;
+            int tokens = ScoreManager.GachaToken, items = Jetpack.Quantity + Magnet.Quantity;
             gacha.OnPayClicked();
-            int wonTokens = ScoreManager.GachaToken - tokens + 5, wonItems = Jetpack.Quantity - items;
+            int wonTokens = ScoreManager.GachaToken - tokens + 5, wonItems = Jetpack.Quantity + Magnet.Quantity - items;
             string amount = Get<TextMeshProUGUI>(gacha, "rewardAmountText").text, name = Get<TextMeshProUGUI>(gacha, "rewardNameText").text;
             if (wonTokens != 0) { Assert.InRange(wonTokens, 1, 10); Assert.Equal(0, wonItems); Assert.Equal(wonTokens == 1 ? "Token" : "Tokens", name); tokensWon = true; }
-            else { Assert.InRange(wonItems, 2, 5); Assert.Equal("Hairspray", name); itemsWon = true; }
+            else { Assert.InRange(wonItems, 2, 5); Assert.Contains(name, new[] { "Hairspray", "Magnet" }); itemsWon = true; }
             Assert.Equal((wonTokens + wonItems).ToString(), amount);
         }
         Assert.True(tokensWon && itemsWon);
-        Assert.Equal(0, Magnet.Quantity);
+        Assert.True(Magnet.Quantity > 0);
         Assert.False(Get<GameObject>(gacha, "paySection").activeSelf);
         Assert.True(Get<GameObject>(gacha, "revealSection").activeSelf);
 
-        int before = ScoreManager.GachaToken, jetpacks = Jetpack.Quantity;
+        int before = ScoreManager.GachaToken, had = Jetpack.Quantity + Magnet.Quantity;
         gacha.OnWatchAds();
         Host.Frame(); Host.Frame();
         Assert.False(Get<UButton>(gacha, "watchAdButton").Interactable);
-        Assert.True(ScoreManager.GachaToken > before + 5 || Jetpack.Quantity > jetpacks && ScoreManager.GachaToken == before + 5);
+        Assert.True(ScoreManager.GachaToken > before + 5 || Jetpack.Quantity + Magnet.Quantity > had && ScoreManager.GachaToken == before + 5);
         int saved = ScoreManager.GachaToken, savedItems = Jetpack.Quantity;
         ScoreManager.GachaToken = 0;
         Jetpack.Quantity = 0;

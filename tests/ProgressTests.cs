@@ -20,7 +20,7 @@ public class ProgressTests : TestBase
         Assert.Equal(1, loaded);
         Assert.Equal(3, Jetpack.Quantity);
         Assert.True(Jetpack.Unlocked);
-        Assert.False(InventoryManager.Instance.GetItem(EItem.MAGNET).IsAvailable());
+        Assert.True(InventoryManager.Instance.GetItem(EItem.MAGNET).IsAvailable());
         Assert.True(Preference.ActiveProfile.HasKey("SAVED_ITEMS"));
 
         Jetpack.Quantity = 0;
