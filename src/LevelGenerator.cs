@@ -23,9 +23,13 @@ public class LevelGenerator : MonoBehaviour {
     private void Start() {
         Manager<CitizenManager>.Instance.Reset();
         RespawnManager.Instance.Reset();
+        ScoreManager.Score = 0;
+        ScoreManager.CurrentCash = 0;
+        ScoreManager.Citizen = 0;
         for (int i = 0; i < this.modules.Length; i++) {
             Instantiate(this.modules[i], this.transform).transform.localPosition = new Vector3(i * this.moduleLength, 0, 0);
         }
+        ScoreManager.MaxCitizen = this.GetCitizenCount();
         if (OnGenerationFinished != null) {
             OnGenerationFinished();
         }

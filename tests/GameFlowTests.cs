@@ -59,6 +59,29 @@ public class GameFlowTests : StartTestBase
         RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
     }
 
+    // Death with no checkpoint, then the fail prompt's continue, home.
+    static void FailRun()
+    {
+        MainCharacter.Instance.Die(false);
+        Host.Frame();
+        Open<ResultPromptFail>().OnContinue();
+        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
+    }
+
+    [Fact]
+    public void ANewRunStartsWithNoScoreCashOrCitizensAndCountsItsOwn()
+    {
+        Play();
+        Touch(Spawned("Citizen"));
+        Touch(Spawned("Cash"));
+        FailRun();
+        Open<HomeScreen>().StartGame();
+        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+        Assert.Equal(0, ScoreManager.Score + ScoreManager.CurrentCash + ScoreManager.Citizen);
+        Touch(Spawned("Citizen"));
+        Assert.Equal("1/2", Get<TextMeshProUGUI>(HUD.Instance.GetComponentInChildren<CitizenDisplay>(), "quantityLabel").text);
+    }
+
     [Fact]
     public void CheckpointVideoRespawnsAndPaysOnceWithoutSponsorAndBackFails()
     {
