@@ -83,6 +83,20 @@ public class GameFlowTests : StartTestBase
     }
 
     [Fact]
+    public void AFailedRunSavesItsPickupsAndUsedItems()
+    {
+        Play();
+        int cash = ScoreManager.Cash, tokens = ScoreManager.GachaToken;
+        Touch(Spawned("Cash"));
+        Touch(Spawned("GachaToken"));
+        Jetpack.Power.Activate();
+        FailRun();
+        ScoreManager.Cash = ScoreManager.GachaToken = 0;
+        Preference.Load();
+        Assert.Equal(new[] { cash + 100, tokens + 1, 2 }, new[] { ScoreManager.Cash, ScoreManager.GachaToken, Jetpack.Quantity });
+    }
+
+    [Fact]
     public void CheckpointVideoRespawnsAndPaysOnceWithoutSponsorAndBackFails()
     {
         Play();
