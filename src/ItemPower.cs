@@ -37,13 +37,19 @@ public class ItemPower {
     }
 
     /// <summary>
-    /// Puts the power in use and confirms the use, which consumes one item.
+    /// Puts the power in use and confirms the use, which consumes one item. The magnet draws the
+    /// level's money.
     /// </summary>
     public void Activate() {
         if (this.InUse) {
             return;
         }
         this.SetInUse(true);
+        if (this.item.ItemType == EItem.MAGNET) {
+            foreach (Money money in LevelGenerator.Instance.GetComponentsInChildren<Money>()) {
+                money.ActivateMagnet();
+            }
+        }
         if (this.OnItemUsageConfirmed != null) {
             this.OnItemUsageConfirmed();
         }
