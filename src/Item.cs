@@ -36,6 +36,9 @@ public class Item : ScriptableObject {
             if (this.OnQuantityChanged != null) {
                 this.OnQuantityChanged(this, this.quantity);
             }
+            if (this.OnAvailabilityChanged != null) {
+                this.OnAvailabilityChanged();
+            }
         }
     }
 

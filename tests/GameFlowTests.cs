@@ -188,6 +188,17 @@ public class GameFlowTests : StartTestBase
         AssertTile(jetpack, greyed: true, interactable: false);
     }
 
+    [Fact]
+    public void InventoryTileRedrawsWhenAPickupAddsToAnEmptyItem()
+    {
+        Play();
+        var jetpack = Child(HUD.Instance, "Jetpack").GetComponent<InventoryItemDisplay>();
+        Jetpack.Quantity = 0;
+        AssertTile(jetpack, greyed: true, interactable: false);
+        Touch(Spawned("Hairspray"));
+        AssertTile(jetpack, greyed: false, interactable: true);
+    }
+
     static void AssertShop(ShopItemDisplay tile, bool locked, bool outOfStock, bool greyed)
     {
         Assert.Equal(locked, Get<GameObject>(tile, "lockedState").activeSelf);
