@@ -27,4 +27,8 @@ public class HUD : View {
     public void HideInventory() {
         this.inventory.SetActive(false);
     }
+
+    public void OnInventoryClick() {
+        this.inventory.SetActive(!this.inventory.activeSelf);
+    }
 }

@@ -199,6 +199,19 @@ public class GameFlowTests : StartTestBase
         AssertTile(jetpack, greyed: false, interactable: true);
     }
 
+    [Fact]
+    public void InventoryButtonShowsThePanelAUseHidAndHidesItAgain()
+    {
+        Play();
+        GameObject panel = Child(HUD.Instance, "Inventory");
+        Child(HUD.Instance, "Jetpack").GetComponent<InventoryItemDisplay>().Use();
+        Assert.False(panel.activeSelf);
+        HUD.Instance.OnInventoryClick();
+        Assert.True(panel.activeSelf);
+        HUD.Instance.OnInventoryClick();
+        Assert.False(panel.activeSelf);
+    }
+
     static void AssertShop(ShopItemDisplay tile, bool locked, bool outOfStock, bool greyed)
     {
         Assert.Equal(locked, Get<GameObject>(tile, "lockedState").activeSelf);
