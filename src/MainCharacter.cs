@@ -73,6 +73,7 @@ public class MainCharacter : MonoBehaviour {
     }
 
     public void DieOnFlashingIsland(Island island) {
+        island.SetOnThisIsland(false, false);
         this.Die(false);
     }
 

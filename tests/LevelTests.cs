@@ -232,6 +232,20 @@ public class LevelTests : TestBase
     }
 
     [Fact]
+    public void FadingIslandThatKilledSparesTheCharacterRespawnedByAVideo()
+    {
+        Level();
+        Touch(Spawned("Checkpoint"));
+        GameObject island = Wake(Spawner<SpawnerIsland>("Level/Island", typeof(SelfFading)));
+        Host.Frame();
+        Touch(island);
+        Host.Run(2.1f);
+        UI.UIManager.GetInstance<CheckpointPrompt>().WatchVideoForRespawn();
+        Host.Run(4);
+        Assert.False(character.Dead);
+    }
+
+    [Fact]
     public void FlashingIslandOnLandingOnlyBlinksThenGoesUnlessLeftAndKillsWhoStays()
     {
         Level();
