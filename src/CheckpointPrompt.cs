@@ -64,6 +64,7 @@ public class CheckpointPrompt : View
             // The respawn happens before the ad plays, so the player is respawned even if the ad
             // never finishes.
             MainCharacter.Instance.Respawn(false, false);
+            Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
             Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
             Manager<PublicityManager>.Instance.ShowAds();
         }

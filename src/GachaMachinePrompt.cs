@@ -116,6 +116,7 @@ public class GachaMachinePrompt : View
     }
     public void OnWatchAds()
     {
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
         Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
         Manager<PublicityManager>.Instance.ShowAds();
     }
@@ -148,6 +149,7 @@ public class GachaMachinePrompt : View
 
     private void OnDestroy()
     {
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
         CharacterInput.Instance.SetBlockAllInput(false);
         CameraManager.Instance.BlockDrag = false;
     }

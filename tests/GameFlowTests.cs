@@ -117,6 +117,10 @@ public class GameFlowTests : StartTestBase
         UIManager.CloseAllViewOfType<GenericPrompt>();
 
         Host.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
+        // An ad refused (none ready) leaves no handler: the watched one pays once.
+        App.Models.AdMob.Available = false;
+        prompt.WatchVideoForRespawn();
+        App.Models.AdMob.Available = true;
         prompt.WatchVideoForRespawn();
         Assert.False(MainCharacter.Instance.Dead);
         Assert.Equal(Child(checkpoint.GetComponent<IslandCheckpoint>(), "Start").transform.position, MainCharacter.Instance.transform.position);
@@ -311,5 +315,13 @@ public class GameFlowTests : StartTestBase
         Preference.Load();
         Assert.Equal(saved, ScoreManager.GachaToken);
         Assert.Equal(savedItems, Jetpack.Quantity);
+        // A refused ad's handler goes with the closed prompt.
+        App.Models.AdMob.Available = false;
+        gacha.OnWatchAds();
+        App.Models.AdMob.Available = true;
+        gacha.OnCloseClicked();
+        Host.Frame();
+        PublicityManager.Instance.ShowAds();
+        Host.Frame(); Host.Frame();
     }
 }
