@@ -6,24 +6,33 @@ using Xunit;
 
 public class SmallComponentsTests : TestBase
 {
-    [Fact]
-    public void JustifiedGridAlignsThePartialLastRowByItself()
+    // Cells laid out centred in three columns of a panel 300 high.
+    static RectTransform[] Grid(int count, float width, Vector2 cellSize, float spacing = 0, GridLayoutGroup.Corner corner = 0)
     {
         GameObject grid = new GameObject("Grid", typeof(RectTransform));
-        ((RectTransform)grid.transform).sizeDelta = new Vector2(300, 300);
+        ((RectTransform)grid.transform).sizeDelta = new Vector2(width, 300);
         var layout = grid.AddComponent<JustifiedGridLayoutGroup>();
         layout.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
         layout.constraintCount = 3;
-        layout.cellSize = new Vector2(50, 50);
+        layout.cellSize = cellSize;
+        layout.spacing = new Vector2(spacing, spacing);
+        layout.startCorner = corner;
         layout.childAlignment = TextAnchor.UpperCenter;
-        var cells = new RectTransform[4];
-        for (int i = 0; i < 4; i++)
+        var cells = new RectTransform[count];
+        for (int i = 0; i < count; i++)
         {
             GameObject cell = new GameObject("Cell" + i, typeof(RectTransform));
             cell.transform.SetParent(grid.transform, false);
             cells[i] = (RectTransform)cell.transform;
         }
         Host.Frame();
+        return cells;
+    }
+
+    [Fact]
+    public void JustifiedGridAlignsThePartialLastRowByItself()
+    {
+        var cells = Grid(4, 300, new Vector2(50, 50));
         // The full row of three is centred as a block: 75 + 25 for the first cell.
         Assert.Equal(100, cells[0].anchoredPosition.x, 3);
         Assert.Equal(200, cells[2].anchoredPosition.x, 3);
@@ -32,6 +41,17 @@ public class SmallComponentsTests : TestBase
         Assert.Equal(150, cells[3].anchoredPosition.x, 3);
         Assert.Equal(-75, cells[3].anchoredPosition.y, 3);
         Assert.Equal(Vector2.up, cells[3].anchorMin);
+    }
+
+    [Fact]
+    public void JustifiedGridMirrorsThePartialLastRowWithinItselfFromTheRight()
+    {
+        var cells = Grid(8, 340, new Vector2(100, 50), 10, GridLayoutGroup.Corner.UpperRight);
+        // Full rows run right to left from 10: the first cell at 10 + 220 + 50.
+        Assert.Equal(280, cells[0].anchoredPosition.x, 3);
+        // The last row's two cells, 210 wide, centred from 65, also run right to left.
+        Assert.Equal(225, cells[6].anchoredPosition.x, 3);
+        Assert.Equal(115, cells[7].anchoredPosition.x, 3);
     }
 
     [Fact]

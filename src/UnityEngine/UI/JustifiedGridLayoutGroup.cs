@@ -157,18 +157,17 @@ namespace UnityEngine.UI
                     positionY = i % cellsPerMainAxis;
                 }
 
-                // Mirrors indices for right or bottom start corners, using the clamped cell
-                // counts.
-                if (cornerX == 1)
-                    positionX = actualCellCountX - 1 - positionX;
-                if (cornerY == 1)
-                    positionY = actualCellCountY - 1 - positionY;
-
                 // find out if we're in the last row
                 int numCellsInLastRow = rectChildren.Count % cellsPerMainAxis;
                 // True for the trailing count % cellsPerMainAxis children. With an exact fit this
                 // count is 0, so no child is in the last row.
                 bool lastRow = (rectChildren.Count - i) <= numCellsInLastRow;
+                // Mirrors indices for right or bottom start corners, using the clamped cell
+                // counts; a last-row cell is mirrored along the main axis within the last row.
+                if (cornerX == 1)
+                    positionX = (lastRow && startAxis == Axis.Horizontal ? numCellsInLastRow : actualCellCountX) - 1 - positionX;
+                if (cornerY == 1)
+                    positionY = (lastRow && startAxis == Axis.Vertical ? numCellsInLastRow : actualCellCountY) - 1 - positionY;
                 // A single row is never treated as partial, so fewer children than one row still
                 // use the full-row offset.
                 if (rectChildren.Count <= cellsPerMainAxis || !lastRow)
