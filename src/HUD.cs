@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The in-game display: the rescued citizens' slots and the inventory panel.
 /// </summary>
-public class HUD : View {
+public class HUD : View
+{
     [SerializeField]
     private GameObject content = null;
     [SerializeField]
@@ -12,23 +13,33 @@ public class HUD : View {
     [SerializeField]
     private GameObject[] citizenSlots = new GameObject[0];
 
-    public static HUD Instance {
+    public static HUD Instance
+    {
         get { return UIManager.GetInstance<HUD>(); }
     }
 
-    public void OnCitizenCollected(int slot) {
-        this.citizenSlots[slot].SetActive(true);
+    public void OnCitizenCollected(int slot)
+    {
+        citizenSlots[slot].SetActive(true);
     }
 
-    public void SetHudActive(bool active) {
-        this.content.SetActive(active);
+    public void SetHudActive(bool active)
+    {
+        content.SetActive(active);
     }
 
-    public void HideInventory() {
-        this.inventory.SetActive(false);
+    public void HideInventory()
+    {
+        inventory.SetActive(false);
     }
 
-    public void OnGachaClick() {
+    public void OnGachaClick()
+    {
         UIManager.ShowView<GachaMachinePrompt>(ViewLayers.Prompt);
+    }
+
+    public void OnInventoryClick()
+    {
+        inventory.SetActive(!inventory.activeSelf);
     }
 }

@@ -66,6 +66,43 @@ public class GameFlowTests : StartTestBase
         Assert.Equal("500/500", Get<TextMeshProUGUI>(Open<MenuScreen>().GetComponentsInChildren<AchievementDisplay>()[2], "progression").text);
     }
 
+    // Death with no checkpoint, then the fail prompt's continue, home.
+    static void FailRun()
+    {
+        MainCharacter.Instance.Die(false);
+        Host.Frame();
+        Open<ResultPromptFail>().OnContinue();
+        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
+    }
+
+    [Fact]
+    public void ANewRunStartsWithNoScoreCashOrCitizensAndCountsItsOwn()
+    {
+        Play();
+        Touch(Spawned("Citizen"));
+        Touch(Spawned("Cash"));
+        FailRun();
+        Open<HomeScreen>().StartGame();
+        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+        Assert.Equal(0, ScoreManager.Score + ScoreManager.CurrentCash + ScoreManager.Citizen);
+        Touch(Spawned("Citizen"));
+        Assert.Equal("1/2", Get<TextMeshProUGUI>(HUD.Instance.GetComponentInChildren<CitizenDisplay>(), "quantityLabel").text);
+    }
+
+    [Fact]
+    public void AFailedRunSavesItsPickupsAndUsedItems()
+    {
+        Play();
+        int cash = ScoreManager.Cash, tokens = ScoreManager.GachaToken;
+        Touch(Spawned("Cash"));
+        Touch(Spawned("GachaToken"));
+        Jetpack.Power.Activate();
+        FailRun();
+        ScoreManager.Cash = ScoreManager.GachaToken = 0;
+        Preference.Load();
+        Assert.Equal(new[] { cash + 100, tokens + 1, 2 }, new[] { ScoreManager.Cash, ScoreManager.GachaToken, Jetpack.Quantity });
+    }
+
     [Fact]
     public void CheckpointVideoRespawnsAndPaysOnceWithoutSponsorAndBackFails()
     {
@@ -87,6 +124,10 @@ public class GameFlowTests : StartTestBase
         UIManager.CloseAllViewOfType<GenericPrompt>();
 
         Host.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
+        // An ad refused (none ready) leaves no handler: the watched one pays once.
+        App.Models.AdMob.Available = false;
+        prompt.WatchVideoForRespawn();
+        App.Models.AdMob.Available = true;
         prompt.WatchVideoForRespawn();
         Assert.False(MainCharacter.Instance.Dead);
         Assert.Equal(Child(checkpoint.GetComponent<IslandCheckpoint>(), "Start").transform.position, MainCharacter.Instance.transform.position);
@@ -157,6 +198,30 @@ public class GameFlowTests : StartTestBase
         AssertTile(jetpack, greyed: true, interactable: false);
     }
 
+    [Fact]
+    public void InventoryTileRedrawsWhenAPickupAddsToAnEmptyItem()
+    {
+        Play();
+        var jetpack = Child(HUD.Instance, "Jetpack").GetComponent<InventoryItemDisplay>();
+        Jetpack.Quantity = 0;
+        AssertTile(jetpack, greyed: true, interactable: false);
+        Touch(Spawned("Hairspray"));
+        AssertTile(jetpack, greyed: false, interactable: true);
+    }
+
+    [Fact]
+    public void InventoryButtonShowsThePanelAUseHidAndHidesItAgain()
+    {
+        Play();
+        GameObject panel = Child(HUD.Instance, "Inventory");
+        Child(HUD.Instance, "Jetpack").GetComponent<InventoryItemDisplay>().Use();
+        Assert.False(panel.activeSelf);
+        HUD.Instance.OnInventoryClick();
+        Assert.True(panel.activeSelf);
+        HUD.Instance.OnInventoryClick();
+        Assert.False(panel.activeSelf);
+    }
+
     static void AssertShop(ShopItemDisplay tile, bool locked, bool outOfStock, bool greyed)
     {
         Assert.Equal(locked, Get<GameObject>(tile, "lockedState").activeSelf);
@@ -169,7 +234,9 @@ public class GameFlowTests : StartTestBase
     [Fact]
     public void ShopTileShowsLockedUnlockedAndOutOfStockAndBuysThroughThePrompt()
     {
-        Home().OnShopClick();
+        HomeScreen home = Home();
+        Magnet.Unlocked = false; // as an older save holds it
+        home.OnShopClick();
         Host.Frame();
         var tiles = Open<ShopScreen>().GetComponentsInChildren<ShopItemDisplay>();
         ShopItemDisplay jetpack = tiles[0], magnet = tiles[1];
@@ -230,29 +297,37 @@ public class GameFlowTests : StartTestBase
         bool tokensWon = false, itemsWon = false;
         for (int i = 0; i < 30; i++)
         {
-            int tokens = ScoreManager.GachaToken, items = Jetpack.Quantity;
+            int tokens = ScoreManager.GachaToken, items = Jetpack.Quantity + Magnet.Quantity;
             gacha.OnPayClicked();
-            int wonTokens = ScoreManager.GachaToken - tokens + 5, wonItems = Jetpack.Quantity - items;
+            int wonTokens = ScoreManager.GachaToken - tokens + 5, wonItems = Jetpack.Quantity + Magnet.Quantity - items;
             string amount = Get<TextMeshProUGUI>(gacha, "rewardAmountText").text, name = Get<TextMeshProUGUI>(gacha, "rewardNameText").text;
             if (wonTokens != 0) { Assert.InRange(wonTokens, 1, 10); Assert.Equal(0, wonItems); Assert.Equal(wonTokens == 1 ? "Token" : "Tokens", name); tokensWon = true; }
-            else { Assert.InRange(wonItems, 2, 5); Assert.Equal("Hairspray", name); itemsWon = true; }
+            else { Assert.InRange(wonItems, 2, 5); Assert.Contains(name, new[] { "Hairspray", "Magnet" }); itemsWon = true; }
             Assert.Equal((wonTokens + wonItems).ToString(), amount);
         }
         Assert.True(tokensWon && itemsWon);
-        Assert.Equal(0, Magnet.Quantity);
+        Assert.True(Magnet.Quantity > 0);
         Assert.False(Get<GameObject>(gacha, "paySection").activeSelf);
         Assert.True(Get<GameObject>(gacha, "revealSection").activeSelf);
 
-        int before = ScoreManager.GachaToken, jetpacks = Jetpack.Quantity;
+        int before = ScoreManager.GachaToken, had = Jetpack.Quantity + Magnet.Quantity;
         gacha.OnWatchAds();
         Host.Frame(); Host.Frame();
         Assert.False(Get<UButton>(gacha, "watchAdButton").Interactable);
-        Assert.True(ScoreManager.GachaToken > before + 5 || Jetpack.Quantity > jetpacks && ScoreManager.GachaToken == before + 5);
+        Assert.True(ScoreManager.GachaToken > before + 5 || Jetpack.Quantity + Magnet.Quantity > had && ScoreManager.GachaToken == before + 5);
         int saved = ScoreManager.GachaToken, savedItems = Jetpack.Quantity;
         ScoreManager.GachaToken = 0;
         Jetpack.Quantity = 0;
         Preference.Load();
         Assert.Equal(saved, ScoreManager.GachaToken);
         Assert.Equal(savedItems, Jetpack.Quantity);
+        // A refused ad's handler goes with the closed prompt.
+        App.Models.AdMob.Available = false;
+        gacha.OnWatchAds();
+        App.Models.AdMob.Available = true;
+        gacha.OnCloseClicked();
+        Host.Frame();
+        PublicityManager.Instance.ShowAds();
+        Host.Frame(); Host.Frame();
     }
 }

@@ -125,6 +125,16 @@ public class LevelTests : TestBase
     }
 
     [Fact]
+    public void MagnetPowerDrawsAllTheLevelsMoney()
+    {
+        Level();
+        InventoryManager.Instance.GetItem(EItem.MAGNET).Power.Activate();
+        Host.Run(1.5f);
+        Assert.Equal(character.transform.position, Spawned("CashSpawner").transform.position);
+        Assert.Equal(character.transform.position, Spawned("TokenSpawner").transform.position);
+    }
+
+    [Fact]
     public void BlackHoleTakesItsSpawnersSettingsPullsAndKills()
     {
         Level();
@@ -219,6 +229,20 @@ public class LevelTests : TestBase
         Assert.InRange(island.GetComponent<SpriteRenderer>().color.a, 0.95f, 1);
         Host.Run(2.1f);
         Assert.False(Solid(island));
+    }
+
+    [Fact]
+    public void FadingIslandThatKilledSparesTheCharacterRespawnedByAVideo()
+    {
+        Level();
+        Touch(Spawned("Checkpoint"));
+        GameObject island = Wake(Spawner<SpawnerIsland>("Level/Island", typeof(SelfFading)));
+        Host.Frame();
+        Touch(island);
+        Host.Run(2.1f);
+        UI.UIManager.GetInstance<CheckpointPrompt>().WatchVideoForRespawn();
+        Host.Run(4);
+        Assert.False(character.Dead);
     }
 
     [Fact]
