@@ -27,7 +27,8 @@ namespace I2.Loc
                 if (data != null) return data;
                 string file = Path.Combine(Assets.Root, "I2Languages.json");
                 data = File.Exists(file) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(file)) : new Data();
-                current = data.languages.FirstOrDefault(l => l.name == PlayerPrefs.GetString(Kept)) ?? data.languages.FirstOrDefault();
+                string kept = PlayerPrefs.GetString(Kept);
+                current = data.languages.FirstOrDefault(l => l.name == kept) ?? data.languages.FirstOrDefault();
                 return data;
             }
         }
