@@ -4,6 +4,7 @@
 //   <Component>.<member path> [value]   call a method, or set (or print) a field or property, on
 //                                       the first live component of that type, or else a static
 //                                       member of a type of that name
+//   <object name>:<Component>.<member path>   the same on the live object of that name
 //   touch <object name>                 deliver the character's contact to that object (or
 //                                       <parent>/<object name> where the name repeats)
 //   leave <object name>                 end the character's contact with that object
@@ -88,11 +89,14 @@ public static class Program
 
     static void Call(string[] path, string value)
     {
-        // No live component of that name: a type of that name among the game's and the stand-in's,
-        // whose static member is reached with a null instance.
-        object target = Host.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>())
-            .FirstOrDefault(c => c.GetType().Name == path[0]);
-        Type type = target?.GetType() ?? typeof(MenuManager).Assembly.GetTypes().Concat(typeof(Host).Assembly.GetTypes()).First(t => t.Name == path[0]);
+        // "Object:Component" takes the component on the live object of that name. No live component
+        // of that name: a type of that name among the game's and the stand-in's, whose static member
+        // is reached with a null instance.
+        string[] named = path[0].Split(':');
+        string component = named[named.Length - 1];
+        object target = Host.Objects.Where(o => o.activeInHierarchy && (named.Length == 1 || o.name == named[0])).SelectMany(o => o.GetComponents<Component>())
+            .FirstOrDefault(c => c.GetType().Name == component);
+        Type type = target?.GetType() ?? typeof(MenuManager).Assembly.GetTypes().Concat(typeof(Host).Assembly.GetTypes()).First(t => t.Name == component);
         for (int i = 1; i < path.Length - 1; i++) type = (target = Get(type, target, path[i])).GetType();
         string member = path[path.Length - 1];
         MethodInfo method = type.GetMethods(Members).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == (value == null ? 0 : 1));

@@ -83,6 +83,11 @@ public class CheckpointPrompt : View
         UIManager.CloseAllViewOfLayer(ViewLayers.Prompt);
     }
 
+    private void OnDestroy()
+    {
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
+    }
+
     public override void Back()
     {
         base.Back();

@@ -75,6 +75,13 @@ public class GameFlowTests : StartTestBase
         RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
     }
 
+    // Home's Start, to the next run's HUD.
+    static void NextRun()
+    {
+        Open<HomeScreen>().StartGame();
+        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+    }
+
     [Fact]
     public void ANewRunStartsWithNoScoreCashOrCitizensAndCountsItsOwn()
     {
@@ -82,8 +89,8 @@ public class GameFlowTests : StartTestBase
         Touch(Spawned("Citizen"));
         Touch(Spawned("Cash"));
         FailRun();
-        Open<HomeScreen>().StartGame();
-        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+        ScoreManager.MaxCitizen = 5;
+        NextRun();
         Assert.Equal(0, ScoreManager.Score + ScoreManager.CurrentCash + ScoreManager.Citizen);
         Touch(Spawned("Citizen"));
         Assert.Equal("1/2", Get<TextMeshProUGUI>(HUD.Instance.GetComponentInChildren<CitizenDisplay>(), "quantityLabel").text);
@@ -124,11 +131,23 @@ public class GameFlowTests : StartTestBase
         UIManager.CloseAllViewOfType<GenericPrompt>();
 
         Host.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
-        // An ad refused (none ready) leaves no handler: the watched one pays once.
+        // An ad refused (none ready), then back: the prompt closes, failing the run, and leaves no
+        // handler, so the next run's watched ad pays once.
         App.Models.AdMob.Available = false;
         prompt.WatchVideoForRespawn();
+        UIManager.CloseAllViewOfType<GenericPrompt>();
+        Back();
+        Assert.Null(Open<CheckpointPrompt>());
+        Open<ResultPromptFail>().OnContinue();
+        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
         App.Models.AdMob.Available = true;
-        prompt.WatchVideoForRespawn();
+        NextRun();
+        checkpoint = Spawned("IslandCheckpoint");
+        Touch(checkpoint);
+        MainCharacter.Instance.transform.position = new Vector3(40, -20, 0);
+        MainCharacter.Instance.Die(true);
+        Host.Frame();
+        Open<CheckpointPrompt>().WatchVideoForRespawn();
         Assert.False(MainCharacter.Instance.Dead);
         Assert.Equal(Child(checkpoint.GetComponent<IslandCheckpoint>(), "Start").transform.position, MainCharacter.Instance.transform.position);
         Host.Frame(); Host.Frame();
@@ -137,12 +156,6 @@ public class GameFlowTests : StartTestBase
         ScoreManager.Cash = 0;
         Preference.Load();
         Assert.Equal(260, ScoreManager.Cash);
-
-        MainCharacter.Instance.Die(false);
-        Host.Frame();
-        Back();
-        Assert.Null(Open<CheckpointPrompt>());
-        Assert.NotNull(Open<ResultPromptFail>());
     }
 
     [Fact]
@@ -207,6 +220,16 @@ public class GameFlowTests : StartTestBase
         AssertTile(jetpack, greyed: true, interactable: false);
         Touch(Spawned("Hairspray"));
         AssertTile(jetpack, greyed: false, interactable: true);
+    }
+
+    [Fact]
+    public void MagnetTileDrawsAllTheLevelsMoney()
+    {
+        Play();
+        Magnet.Quantity = 1;
+        Child(HUD.Instance, "Magnet").GetComponent<InventoryItemDisplay>().Use();
+        Host.Run(1.5f);
+        Assert.All(new[] { "Cash", "GachaToken" }, money => Assert.Equal(MainCharacter.Instance.transform.position, Spawned(money).transform.position));
     }
 
     [Fact]
@@ -295,26 +318,33 @@ public class GameFlowTests : StartTestBase
         ScoreManager.GachaToken = 200;
         Random.InitState(3);
         bool tokensWon = false, itemsWon = false;
-        for (int i = 0; i < 30; i++)
+        // One spin, paid (5 tokens) or granted (+5): the reveal shows what it won.
+        void Spin(int cost, System.Action pay)
         {
             int tokens = ScoreManager.GachaToken, items = Jetpack.Quantity + Magnet.Quantity;
-            gacha.OnPayClicked();
-            int wonTokens = ScoreManager.GachaToken - tokens + 5, wonItems = Jetpack.Quantity + Magnet.Quantity - items;
+            pay();
+            int wonTokens = ScoreManager.GachaToken - tokens + cost, wonItems = Jetpack.Quantity + Magnet.Quantity - items;
             string amount = Get<TextMeshProUGUI>(gacha, "rewardAmountText").text, name = Get<TextMeshProUGUI>(gacha, "rewardNameText").text;
             if (wonTokens != 0) { Assert.InRange(wonTokens, 1, 10); Assert.Equal(0, wonItems); Assert.Equal(wonTokens == 1 ? "Token" : "Tokens", name); tokensWon = true; }
             else { Assert.InRange(wonItems, 2, 5); Assert.Contains(name, new[] { "Hairspray", "Magnet" }); itemsWon = true; }
             Assert.Equal((wonTokens + wonItems).ToString(), amount);
         }
+        for (int i = 0; i < 30; i++) Spin(5, gacha.OnPayClicked);
         Assert.True(tokensWon && itemsWon);
         Assert.True(Magnet.Quantity > 0);
         Assert.False(Get<GameObject>(gacha, "paySection").activeSelf);
         Assert.True(Get<GameObject>(gacha, "revealSection").activeSelf);
 
-        int before = ScoreManager.GachaToken, had = Jetpack.Quantity + Magnet.Quantity;
-        gacha.OnWatchAds();
-        Host.Frame(); Host.Frame();
+        // A refused ad, then a watched one: it pays once.
+        Spin(-5, () =>
+        {
+            App.Models.AdMob.Available = false;
+            gacha.OnWatchAds();
+            App.Models.AdMob.Available = true;
+            gacha.OnWatchAds();
+            Host.Frame(); Host.Frame();
+        });
         Assert.False(Get<UButton>(gacha, "watchAdButton").Interactable);
-        Assert.True(ScoreManager.GachaToken > before + 5 || Jetpack.Quantity + Magnet.Quantity > had && ScoreManager.GachaToken == before + 5);
         int saved = ScoreManager.GachaToken, savedItems = Jetpack.Quantity;
         ScoreManager.GachaToken = 0;
         Jetpack.Quantity = 0;

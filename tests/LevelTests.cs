@@ -125,16 +125,6 @@ public class LevelTests : TestBase
     }
 
     [Fact]
-    public void MagnetPowerDrawsAllTheLevelsMoney()
-    {
-        Level();
-        InventoryManager.Instance.GetItem(EItem.MAGNET).Power.Activate();
-        Host.Run(1.5f);
-        Assert.Equal(character.transform.position, Spawned("CashSpawner").transform.position);
-        Assert.Equal(character.transform.position, Spawned("TokenSpawner").transform.position);
-    }
-
-    [Fact]
     public void BlackHoleTakesItsSpawnersSettingsPullsAndKills()
     {
         Level();

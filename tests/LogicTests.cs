@@ -125,7 +125,9 @@ public class LogicTests : TestBase
         var fade = Run<CrossFadeAnimatorAction>("target", Ref(animator.gameObject), "stateName", "Run");
         Assert.False(fade.Play());
         Assert.True(animator.GetNextAnimatorStateInfo(0).IsName("Run"));
-        animator.NextState = default;
+        Host.Run(0.45f);
+        Assert.False(fade.Play());
+        Host.Run(0.1f);
         Assert.True(fade.Play());
     }
 

@@ -109,9 +109,13 @@ public class ScreensTests : StartTestBase
         Assert.True(Preference.ActiveProfile.GetValue<bool>(StoryScreen.STORY_SAVE));
         Assert.Equal(new[] { "SplashScreen", "LaunchLanguageScreen", "GDPR", "LoadingScreen", "PreStoryScreen", "StoryScreen", "HomeScreen" }, shown);
 
-        // A later launch keeps the chosen language.
+        // A later launch keeps the chosen language: home's quit prompt is in French.
         Host.Reset(dataPath);
-        Assert.Equal("French", LocalizationManager.CurrentLanguage);
+        shown.Clear();
+        Home();
+        Back();
+        Host.Frame();
+        Assert.Equal("Quitter", Child(Open<GenericPrompt>(), "Title").GetComponent<TMPro.TextMeshProUGUI>().text);
     }
 
     [Theory]
@@ -155,6 +159,10 @@ public class ScreensTests : StartTestBase
     {
         HomeScreen home = Home();
         Assert.Contains(Audio.AudioManager.GetPlayingAudioObjects(), a => a.Category.name == "Music");
+        Assert.DoesNotContain(Audio.AudioManager.GetPlayingAudioObjects(), a => a.Category.name == "UI");
+        Host.Run(0.5f);
+        // The buttons' appear sound, from the home animation's event.
+        Assert.Contains(Audio.AudioManager.GetPlayingAudioObjects(), a => a.Category.name == "UI");
         Assert.True(Audio.AudioManager.Instance.GetComponent<AudioListener>().enabled);
         home.OnMenuClick();
         var menu = Open<MenuScreen>();

@@ -208,7 +208,8 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName == name; }
     }
 
-    // An event of the clip that a trigger starts: the method sent to the object after that time.
+    // An event of the clip that a trigger starts (or, with no trigger, the default state's clip that
+    // plays when the Animator is enabled): the method sent to the object after that time.
     [Serializable]
     public class AnimationClipEvent
     {
@@ -217,20 +218,31 @@ namespace UnityEngine
         public string method;
     }
 
-    // Records its triggers and state, and sends its clips' events; the host sets the state it reports.
+    // Records its triggers and state, sends its clips' events and ends its cross fades; the host sets
+    // the state it reports.
     public class Animator : Behaviour
     {
         public readonly List<string> Triggers = new List<string>();
         public List<AnimationClipEvent> events;
         public AnimatorStateInfo State;
         public AnimatorStateInfo NextState;
+        void OnEnable() { SendEvents(""); }
         public void SetTrigger(string name)
         {
             Triggers.Add(name);
-            foreach (AnimationClipEvent e in events.Where(e => e.trigger == name)) Loop.Invoke(this, () => gameObject.SendMessage(e.method), e.seconds);
+            SendEvents(name);
+        }
+        void SendEvents(string trigger)
+        {
+            foreach (AnimationClipEvent e in events.Where(e => e.trigger == trigger)) Loop.Invoke(this, () => gameObject.SendMessage(e.method), e.seconds);
         }
         public void Play(int stateNameHash) { State.normalizedTime = 0; }
-        public void CrossFade(string stateName, float transitionDuration) { NextState.stateName = stateName; }
+        // After the transition (taken in seconds) the named state is the current one.
+        public void CrossFade(string stateName, float transitionDuration)
+        {
+            NextState.stateName = stateName;
+            Loop.Invoke(this, () => { State.stateName = stateName; NextState = default; }, transitionDuration);
+        }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return State; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return NextState; }
     }
