@@ -10,6 +10,7 @@ public class AchievementManager : Manager<AchievementManager> {
     private const string ACHIEVEMENTS_PATH = "Achievements/";
 
     private Dictionary<string, int> progress = new Dictionary<string, int>();
+    private UAchievement[] achievements;
 
     private void Awake() {
         Preference.OnProfileLoaded += this.LoadProgress;
@@ -36,16 +37,19 @@ public class AchievementManager : Manager<AchievementManager> {
     }
 
     private void Log(UAchievement.EGoal kind, int amount) {
-        foreach (UAchievement achievement in Resources.LoadAll<UAchievement>(ACHIEVEMENTS_PATH)) {
+        // The achievements are loaded once; the profile is written only when one of them moved.
+        bool changed = false;
+        foreach (UAchievement achievement in this.achievements ?? (this.achievements = Resources.LoadAll<UAchievement>(ACHIEVEMENTS_PATH))) {
             if (achievement.Goal.kind != kind || achievement.Completed) {
                 continue;
             }
             this.progress[achievement.name] = Mathf.Min(this.GetCurrentGoalCount(achievement) + amount, achievement.Goal.count);
+            changed = true;
             if (achievement.Completed) {
                 AchievementUnlockPrompt.Pop(achievement);
             }
         }
-        if (Preference.ActiveProfile != null) {
+        if (changed && Preference.ActiveProfile != null) {
             Preference.ActiveProfile.SetValue(SAVE_ACHIEVEMENTS, this.progress);
         }
     }
