@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -92,8 +91,8 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine
 {
-    // Game Center: a signed-in local user; each board keeps the best reported score of each user
-    // and loads them back best first.
+    // Game Center: a signed-in local user; each board keeps the user's best reported score and loads
+    // it back.
     public static class Social
     {
         class User : ILocalUser
@@ -107,23 +106,20 @@ namespace UnityEngine
             public long value { get; set; }
         }
 
-        static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
+        static readonly Dictionary<string, Score> boards = new Dictionary<string, Score>();
 
         public static ILocalUser localUser { get; } = new User();
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
-            if (!boards.TryGetValue(board, out List<Score> scores)) boards[board] = scores = new List<Score>();
-            Score mine = scores.FirstOrDefault(s => s.userID == localUser.id);
-            if (mine == null) scores.Add(new Score { userID = localUser.id, value = score });
-            else mine.value = Math.Max(mine.value, score);
+            long best = boards.TryGetValue(board, out Score mine) ? Math.Max(mine.value, score) : score;
+            boards[board] = new Score { userID = localUser.id, value = best };
             callback?.Invoke(true);
         }
 
         public static void LoadScores(string board, Action<IScore[]> callback)
         {
-            Score[] best = boards.TryGetValue(board, out List<Score> scores) ? scores.OrderByDescending(s => s.value).ToArray() : new Score[0];
-            callback?.Invoke(best);
+            callback?.Invoke(boards.TryGetValue(board, out Score mine) ? new IScore[] { mine } : new IScore[0]);
         }
 
         internal static void Reset() { boards.Clear(); }

@@ -68,7 +68,6 @@ public class iTween : MonoBehaviour
             Message("onupdate", from + (to - from) * Ease(t));
         if (t < 1) return;
         Destroy(this);
-        enabled = false;
         Message("oncomplete", null);
     }
 }

@@ -54,24 +54,32 @@ namespace UnityEngine
             return asset;
         }
 
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
         // By full name first, else by simple name, so "Item" is the game's and not a nested one;
         // assets are engine objects, so "Transform" is Unity's and not a test runner's.
         internal static Type FindType(string name)
         {
+            if (types.TryGetValue(name, out Type found)) return found;
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            return assemblies.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
+            return types[name] = assemblies.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
                 ?? assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && !t.IsNested && typeof(Object).IsAssignableFrom(t))
                 ?? throw new TypeLoadException(name);
         }
 
-        static GameObject BuildPrefab(JsonElement json)
+        // Objects made meanwhile are an asset's, not live ones.
+        static GameObject WhileBuilding(Func<GameObject> build)
         {
             bool was = Building;
             Building = true;
-            var fields = new List<(Component, JsonElement)>();
-            GameObject root;
-            try { root = Build(json, null, fields); }
+            try { return build(); }
             finally { Building = was; }
+        }
+
+        static GameObject BuildPrefab(JsonElement json)
+        {
+            var fields = new List<(Component, JsonElement)>();
+            GameObject root = WhileBuilding(() => Build(json, null, fields));
             foreach (var (component, data) in fields) SetFields(component, data, component.gameObject);
             return root;
         }
@@ -192,10 +200,7 @@ namespace UnityEngine
             }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            bool was = Building;
-            Building = true;
-            GameObject root = CloneTree(source, null, map);
-            Building = was;
+            GameObject root = WhileBuilding(() => CloneTree(source, null, map));
             root.name = source.name + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component c)

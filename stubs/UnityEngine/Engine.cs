@@ -112,10 +112,13 @@ namespace UnityEngine
     // Layer names come from the project settings data file Resources/ProjectSettings.json.
     public struct LayerMask
     {
+        static readonly Dictionary<string, string[]> names = new Dictionary<string, string[]>();
+        // Read once per kind.
         internal static string[] Names(string kind)
         {
+            if (names.TryGetValue(kind, out string[] found)) return found;
             var settings = JsonDocument.Parse(System.IO.File.ReadAllText(Path.Combine(Assets.Root, "ProjectSettings.json"))).RootElement;
-            return settings.GetProperty(kind).EnumerateArray().Select(e => e.GetString()).ToArray();
+            return names[kind] = settings.GetProperty(kind).EnumerateArray().Select(e => e.GetString()).ToArray();
         }
         public static int NameToLayer(string layerName) { return Array.IndexOf(Names("layers"), layerName); }
     }
@@ -131,8 +134,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        bool isEnabled = true;
-        public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+        public bool enabled { get; set; } = true;
         public int sortingLayerID;
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, transform.localScale)); } }
         public Vector3 size = Vector3.one;
@@ -225,7 +227,7 @@ namespace UnityEngine
         public readonly List<string> Triggers = new List<string>();
         public List<AnimationClipEvent> events;
         public AnimatorStateInfo State;
-        public AnimatorStateInfo NextState;
+        AnimatorStateInfo nextState;
         void OnEnable() { SendEvents(""); }
         public void SetTrigger(string name)
         {
@@ -240,11 +242,11 @@ namespace UnityEngine
         // After the transition (taken in seconds) the named state is the current one.
         public void CrossFade(string stateName, float transitionDuration)
         {
-            NextState.stateName = stateName;
-            Loop.Invoke(this, () => { State.stateName = stateName; NextState = default; }, transitionDuration);
+            nextState.stateName = stateName;
+            Loop.Invoke(this, () => { State.stateName = stateName; nextState = default; }, transitionDuration);
         }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return State; }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return NextState; }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return nextState; }
     }
 
     public class AudioClip : Object { public float length; }

@@ -76,8 +76,6 @@ namespace UnityEngine
             return methods[(type, name)] = found;
         }
 
-        internal static bool Has(Component c, string name) { return Find(c.GetType(), name) != null; }
-
         // Calls the message on the component as Unity does; an exception is logged, not thrown on.
         internal static object Send(Component c, string name, object arg = null)
         {
@@ -144,13 +142,14 @@ namespace UnityEngine
             if (target) destroys.Add((target, Time.time + delay));
         }
 
-        internal static void DestroyNow(Object target)
+        // The children go with their object; the deactivation of the top one already disabled them.
+        internal static void DestroyNow(Object target, bool deactivated = false)
         {
             if (!target) return;
             if (target is GameObject go)
             {
-                if (go.activeInHierarchy) Deactivate(go);
-                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                if (!deactivated && go.activeInHierarchy) Deactivate(go);
+                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject, true);
                 foreach (Component c in go.components.ToArray()) { if (c.awakened) Send(c, "OnDestroy"); c.destroyed = true; }
                 go.transform.parent?.children.Remove(go.transform);
                 Objects.Remove(go);
@@ -186,7 +185,7 @@ namespace UnityEngine
             foreach (Behaviour b in Live()) if (started.Contains(b)) Send(b, "Update");
             Resume(false);
             GUI.Drawn.Clear();
-            foreach (Behaviour b in Live()) if (Has(b, "OnGUI")) Send(b, "OnGUI");
+            foreach (Behaviour b in Live()) Send(b, "OnGUI");
             Resume(true);
             foreach (var due in destroys.Where(d => d.at <= Time.time).ToArray()) { destroys.Remove(due); DestroyNow(due.target); }
             SceneManagement.SceneManager.LoadPending();
