@@ -8,8 +8,7 @@ public class AudioTests : TestBase
 {
     static AudioCategory Category(string name)
     {
-        var categories = (List<AudioCategory>)typeof(AudioManager).GetField("categories", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AudioManager.Instance);
-        return categories.First(c => c.name == name);
+        return Get<List<AudioCategory>>(AudioManager.Instance, "categories").First(c => c.name == name);
     }
 
     static float Volume(AudioObject sound) { return sound.GetComponent<AudioSource>().volume; }

@@ -6,7 +6,6 @@ using Xunit;
 
 public class FrameTests : TestBase
 {
-    static string Text(Component root, string child) { return Child(root, child).GetComponent<TextMeshProUGUI>().text; }
 
     [Fact]
     public void GenericPromptShowsItsTermsAndCallsBack()
@@ -51,8 +50,9 @@ public class FrameTests : TestBase
     public void CreditsShowTheAppVersion()
     {
         UIManager.ShowView<CreditsPrompt>(ViewLayers.Prompt);
-        Assert.Contains(Application.version, Get<TextMeshProUGUI>(UIManager.GetInstance<CreditsPrompt>(), "detailsText").text);
-        Assert.DoesNotContain("[AppVersion]", Get<TextMeshProUGUI>(UIManager.GetInstance<CreditsPrompt>(), "detailsText").text);
+        string details = Get<TextMeshProUGUI>(UIManager.GetInstance<CreditsPrompt>(), "detailsText").text;
+        Assert.Contains(Application.version, details);
+        Assert.DoesNotContain("[AppVersion]", details);
     }
 
     [Fact]

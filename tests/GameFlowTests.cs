@@ -10,17 +10,6 @@ using Xunit;
 // Start on the home screen.
 public class GameFlowTests : StartTestBase
 {
-    static Item Jetpack { get { return InventoryManager.Instance.GetItem(EItem.JETPACK); } }
-    static Item Magnet { get { return InventoryManager.Instance.GetItem(EItem.MAGNET); } }
-
-    // The character's contact with the object, as physics would deliver it.
-    static void Touch(GameObject target)
-    {
-        var character = MainCharacter.Instance.GetComponent<Collider2D>();
-        Host.Send(target, "OnTriggerEnter2D", character);
-        Host.Send(target, "OnCollisionEnter2D", new Collision2D { collider = character });
-    }
-
     static GameObject Spawned(string name) { return Host.Objects.First(o => o.activeInHierarchy && o.name == name + "(Clone)"); }
 
     [Fact]
@@ -71,15 +60,7 @@ public class GameFlowTests : StartTestBase
     {
         MainCharacter.Instance.Die(false);
         Host.Frame();
-        Open<ResultPromptFail>().OnContinue();
-        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
-    }
-
-    // Home's Start, to the next run's HUD.
-    static void NextRun()
-    {
-        Open<HomeScreen>().StartGame();
-        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+        ContinueHome();
     }
 
     [Fact]
@@ -113,13 +94,19 @@ public class GameFlowTests : StartTestBase
     [Fact]
     public void CheckpointVideoRespawnsAndPaysOnceWithoutSponsorAndBackFails()
     {
+        // Through the run's checkpoint, then a hazard's death far from it.
+        GameObject DieAfterCheckpoint()
+        {
+            GameObject reached = Spawned("IslandCheckpoint");
+            Touch(reached);
+            MainCharacter.Instance.transform.position = new Vector3(40, -20, 0);
+            MainCharacter.Instance.Die(true);
+            Host.Frame();
+            return reached;
+        }
         Play();
-        GameObject checkpoint = Spawned("IslandCheckpoint");
-        Touch(checkpoint);
         ScoreManager.Cash = 10;
-        MainCharacter.Instance.transform.position = new Vector3(40, -20, 0);
-        MainCharacter.Instance.Die(true);
-        Host.Frame();
+        DieAfterCheckpoint();
         var prompt = Open<CheckpointPrompt>();
         Assert.Equal("+250", Get<TextMeshProUGUI>(prompt, "videoRewardText").text);
         Assert.False(Get<GameObject>(prompt, "sponsorWrapper").activeSelf);
@@ -138,15 +125,10 @@ public class GameFlowTests : StartTestBase
         UIManager.CloseAllViewOfType<GenericPrompt>();
         Back();
         Assert.Null(Open<CheckpointPrompt>());
-        Open<ResultPromptFail>().OnContinue();
-        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
+        ContinueHome();
         App.Models.AdMob.Available = true;
         NextRun();
-        checkpoint = Spawned("IslandCheckpoint");
-        Touch(checkpoint);
-        MainCharacter.Instance.transform.position = new Vector3(40, -20, 0);
-        MainCharacter.Instance.Die(true);
-        Host.Frame();
+        GameObject checkpoint = DieAfterCheckpoint();
         Open<CheckpointPrompt>().WatchVideoForRespawn();
         Assert.False(MainCharacter.Instance.Dead);
         Assert.Equal(Child(checkpoint.GetComponent<IslandCheckpoint>(), "Start").transform.position, MainCharacter.Instance.transform.position);

@@ -18,10 +18,8 @@ public class LevelTests : TestBase
     {
         Preference.Load();
         Manager<Universe>.Instance.GetType();
-        Load("Level/Camera");
-        character = Load("Level/Character").GetComponent<MainCharacter>();
-        character.transform.position = new Vector3(0, 1, 0);
-        Load("Level/LevelGenerator");
+        Program.BuildScene(MenuManager.gameScene);
+        character = MainCharacter.Instance;
         Host.Frame();
         Host.Frame();
     }
@@ -39,21 +37,6 @@ public class LevelTests : TestBase
     }
 
     static GameObject Wake(Spawner spawner) { spawner.gameObject.SetActive(true); return spawner.transform.GetChild(0).gameObject; }
-
-    Collision2D Contact(GameObject target, Vector2 normal)
-    {
-        return new Collision2D { collider = character.GetComponent<Collider2D>(), contacts = new[] { new ContactPoint2D { point = target.transform.position, normal = normal } } };
-    }
-
-    // No contact with a collider that is off, as with physics.
-    void Touch(GameObject target)
-    {
-        if (!target.GetComponent<Collider2D>().enabled) return;
-        Host.Send(target, "OnTriggerEnter2D", character.GetComponent<Collider2D>());
-        Host.Send(target, "OnCollisionEnter2D", Contact(target, target.transform.up));
-    }
-
-    void Leave(GameObject target) { Host.Send(target, "OnCollisionExit2D", Contact(target, target.transform.up)); }
 
     static bool Solid(GameObject island) { return island.GetComponent<Collider2D>().enabled && island.GetComponent<SpriteRenderer>().enabled; }
 

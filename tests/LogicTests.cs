@@ -159,7 +159,7 @@ public class LogicTests : TestBase
         Audio.AudioObject sound = Audio.AudioManager.GetPlayingAudioObjects().Single();
         Assert.Same(target.transform, sound.transform.parent);
         Assert.Equal(5, sound.transform.position.x);
-        Func<bool> running = () => (bool)typeof(LogicAction).GetField("running", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(action);
+        Func<bool> running = () => Get<bool>(action, "running");
         Host.Run(0.3f);
         Assert.True(running() && sound.IsPlaying);
         Host.Run(0.3f);

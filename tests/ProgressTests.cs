@@ -7,7 +7,6 @@ using Xunit;
 
 public class ProgressTests : TestBase
 {
-    static Item Jetpack { get { return InventoryManager.Instance.GetItem(EItem.JETPACK); } }
     static T[] Menu<T>() { return Object.Instantiate(Resources.Load<GameObject>("UI/MenuScreen")).GetComponentsInChildren<T>(); }
 
     [Fact]

@@ -50,9 +50,23 @@ public abstract class StartTestBase : TestBase
     // Home, then Start: the game scene with its HUD.
     protected void Play()
     {
-        Home().StartGame();
-        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+        Home();
+        NextRun();
         Host.Frame();
+    }
+
+    // Home's Start, to the next run's HUD.
+    protected static void NextRun()
+    {
+        Open<HomeScreen>().StartGame();
+        RunUntil(() => HUD.Instance != null && Open<LoadingScreen>() == null);
+    }
+
+    // The open fail prompt's continue, home.
+    protected static void ContinueHome()
+    {
+        Open<ResultPromptFail>().OnContinue();
+        RunUntil(() => Open<HomeScreen>() != null && Open<LoadingScreen>() == null, 3);
     }
 
     protected static void RunUntil(Func<bool> done, float seconds = 6)
@@ -115,7 +129,7 @@ public class ScreensTests : StartTestBase
         Home();
         Back();
         Host.Frame();
-        Assert.Equal("Quitter", Child(Open<GenericPrompt>(), "Title").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("Quitter", Text(Open<GenericPrompt>(), "Title"));
     }
 
     [Theory]
