@@ -15,12 +15,14 @@ public class AudioTagBank : ScriptableComponent {
 
 	/// <summary>
 	/// Picks a random tag, skipping the previous pick when asked, so the same sound does not play
-	/// twice in a row.
+	/// twice in a row; with no other tag left, any tag may be picked.
 	/// </summary>
 	public AudioTag GetRandomSelection(bool avoidLastSelection = true) {
 		List<AudioTag> matchingTags = avoidLastSelection
 			? this.audioTags.Where(x => x != this.lastSelection).ToList()
 			: this.audioTags;
+		if (matchingTags.Count == 0)
+			matchingTags = this.audioTags;
 
         	// Range with int bounds leaves out max, so the index stays within the list.
         	int min = 0;

@@ -90,10 +90,9 @@ public class GachaMachinePrompt : View
         {
             UIManager.OnClosedView -= OnScreenClosed;
             Manager<Audio.AudioManager>.Instance.UnlockGameSounds(GetType().ToString());
+            CharacterInput.Instance.SetBlockAllInput(false);
+            CameraManager.Instance.BlockDrag = false;
         }
-        // Input and camera unlock on every closed view, not only this one.
-        CharacterInput.Instance.SetBlockAllInput(false);
-        CameraManager.Instance.BlockDrag = false;
     }
 
     private void HandleSponsorLayout()
@@ -155,8 +154,10 @@ public class GachaMachinePrompt : View
     }
     public void OnCloseClicked()
     {
-        // Unlike Start, no null check on HUD.
-        HUD.Instance.SetHudActive(true);
+        if (HUD.Instance)
+        {
+            HUD.Instance.SetHudActive(true);
+        }
         UIManager.CloseView(this);
         CharacterInput.Instance.SetBlockAllInput(false);
         CameraManager.Instance.BlockDrag = false;

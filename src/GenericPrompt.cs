@@ -63,10 +63,12 @@ public class GenericPrompt : View
     }
     /// <summary>
     /// Callbacks are static, so they are cleared when the prompt goes away to keep them from firing
-    /// for a later prompt.
+    /// for a later prompt; a prompt popped in its place keeps the ones set for it.
     /// </summary>
     private void OnDestroy()
     {
+        if (UIManager.GetInstance<GenericPrompt>() != null)
+            return;
         OnConfirm = null;
         OnCancel = null;
     }

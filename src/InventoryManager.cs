@@ -96,6 +96,10 @@ public class InventoryManager : Manager<InventoryManager> {
                 if (item.UnlockedByDefault) {
                     item.Load(item.DefaultQuantity, true);
                 }
+                else {
+                    // Locked items start from their defaults too, not from an earlier profile's values.
+                    item.Load(item.DefaultQuantity, false);
+                }
             }
             SaveItems();
         }

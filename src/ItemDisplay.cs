@@ -47,6 +47,11 @@ public abstract class ItemDisplay : MonoBehaviour
 
             item = value;
 
+            if(quantityDisplay != null)
+            {
+                quantityDisplay.Item = item;
+            }
+
             if(item != null)
             {
                 Initialize();

@@ -53,8 +53,8 @@ public class Janice : MonoBehaviour
 
 		if (coll.gameObject.layer == LayerMask.NameToLayer("Character"))
 		{
-            // The hard-machine achievement counts only once the tutorial is complete.
-            if( MainCharacter.Instance.IsTutorialComplete )
+            // The hard-machine achievement counts only for a hard machine, once the tutorial is complete.
+            if( isHardJanice && MainCharacter.Instance.IsTutorialComplete )
 			{
 				Manager<AchievementManager>.Instance.LogUseHardJanice();
 			}

@@ -141,7 +141,7 @@ public class LoadingScreen : View
 
         // The loading view is closed only once the target screen instance exists, so there is
         // never a frame with neither shown.
-        while (UIManager.GetInstance(screenToGo) == null)
+        while (UIManager.GetInstance(ScreenToGo) == null)
         {
             yield return null;
         }
@@ -161,9 +161,9 @@ public class LoadingScreen : View
 
     IEnumerator LoadScreen()
     {
-        UIManager.ShowView(screenToGo);
+        UIManager.ShowView(ScreenToGo);
 
-        while (UIManager.GetInstance(screenToGo) == null)
+        while (UIManager.GetInstance(ScreenToGo) == null)
         {
             yield return null;
         }

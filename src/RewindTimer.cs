@@ -18,6 +18,6 @@ public class RewindTimer : MonoBehaviour {
         float             currentTime = state.length - (state.normalizedTime % 1F) * 2F;
         double            seconde     = Math.Truncate(currentTime);
         int               mls         = (int)((currentTime - seconde) * 100);
-        this.timerText.text = "00:00:0" + seconde + ":" + mls;
+        this.timerText.text = "00:00:0" + seconde + ":" + mls.ToString("00");
     }
 }

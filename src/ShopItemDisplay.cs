@@ -42,9 +42,10 @@ public sealed class ShopItemDisplay : ItemDisplay {
 
         this.refreshState();
 
-        // The closed-view handler is added on each click; it refreshes the tile after the prompt
-        // closes.
+        // The closed-view handler is added on each click, once; it refreshes the tile after the
+        // prompt closes.
         this.button.onClick.AddListener(delegate {
+            UI.UIManager.OnClosedView -= OnReturnFromPowerupInfoPrompt;
             UI.UIManager.OnClosedView += OnReturnFromPowerupInfoPrompt;
             PowerupInfoPrompt.ItemToPurchase = this.item;
             UI.UIManager.ShowView<PowerupInfoPrompt>(UI.ViewLayers.Prompt, null);

@@ -39,6 +39,9 @@ public class AudioTests : TestBase
             Assert.NotEqual(last, next);
             last = next;
         }
+        // With only the last pick left, it is picked again.
+        Set(bank, "audioTags", new List<AudioTag> { last });
+        Assert.Equal(last, bank.GetRandomSelection());
     }
 
     [Fact]

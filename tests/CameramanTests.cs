@@ -77,6 +77,9 @@ public class CameramanTests : TestBase
         clamp.target = At(new Vector3(-5, 20, 7), new Vector3(0, 90, 0));
         Near(new Vector3(0, 10, 7), clamp.GetPosition());
         Assert.True(Quaternion.Euler(0, 10, 0) == clamp.GetOrientation());
+        clamp.target = At(Vector3.zero, new Vector3(-5, 0, 0));
+        clamp.minX = -10;
+        Assert.True(Quaternion.Euler(-5, 0, 0) == clamp.GetOrientation());
 
         var line = Rig<CameraLinearTarget>("target", At(new Vector3(3, 1, 5)), "lineReference", At(Vector3.zero, new Vector3(0, 90, 0)), "offset", new Vector3(0, 0, 2));
         Near(new Vector3(3, 0, 2), line.GetPosition());
@@ -133,8 +136,9 @@ public class CameramanTests : TestBase
         Host.Frame();
         Near(new Vector3(5, 2, 3), camera.position);
         Host.SetAxis("Mouse X", 0);
-        Host.SetAxis("Mouse Y", 18);
-        Host.Frame();
-        Near(new Vector3(1, -2, 3), camera.position);
+        Host.SetAxis("Mouse Y", 1);
+        Host.Run(0.34f);
+        // Pitching stops at the maximum angle, 75.
+        Near(Quaternion.Euler(75, 90, 0) * new Vector3(0, 0, 4) + new Vector3(1, 2, 3), camera.position);
     }
 }

@@ -34,8 +34,10 @@ public class GameFlowTests : StartTestBase
         Touch(Spawned("Citizen"));
         int score = ScoreManager.Score;
         GameObject janice = Spawned("Janice");
+        MainCharacter.Instance.IsTutorialComplete = true;
         Touch(janice);
         Assert.Equal(score + 1000, ScoreManager.Score);
+        Assert.Equal(0, AchievementManager.Instance.GetCurrentGoalCount(Resources.Load<UAchievement>("Achievements/HardJanice")));
         Assert.True(MainCharacter.Instance.EndingLevel());
         Assert.Contains("Exit", Get<Animator>(janice.GetComponent<Janice>(), "exitAnimator").Triggers);
         Host.Run(0.6f);
@@ -341,5 +343,10 @@ public class GameFlowTests : StartTestBase
         Host.Frame();
         PublicityManager.Instance.ShowAds();
         Host.Frame(); Host.Frame();
+        // With no HUD left, closing still closes.
+        gacha = Gacha(0);
+        UIManager.CloseView(HUD.Instance);
+        gacha.OnCloseClicked();
+        Assert.Null(Open<GachaMachinePrompt>());
     }
 }

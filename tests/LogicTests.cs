@@ -92,6 +92,7 @@ public class LogicTests : TestBase
         Run<GUITextAction>("variableText", text, "position", r2);
         Run<GUICheckboxAction>("message", new TextID { term = "Prompts/QuitGameButton" }, "variableValue", check, "position", r3);
         Run<GUISliderAction>("variableValue", slider, "maxValue", 1f, "position", r4);
+        Run<GUISliderAction>("variableValue", check, "position", r1);
         Host.EnterGUI(r2, "typed");
         Host.EnterGUI(r3, true);
         Host.EnterGUI(r4, 0.7f);
@@ -124,6 +125,7 @@ public class LogicTests : TestBase
         Animator animator = new GameObject("Animated").AddComponent<Animator>();
         var fade = Run<CrossFadeAnimatorAction>("target", Ref(animator.gameObject), "stateName", "Run");
         Assert.False(fade.Play());
+        Host.Frame();
         Assert.True(animator.GetNextAnimatorStateInfo(0).IsName("Run"));
         Host.Run(0.45f);
         Assert.False(fade.Play());

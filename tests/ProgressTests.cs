@@ -28,6 +28,13 @@ public class ProgressTests : TestBase
         InventoryManager.Instance.ResetToDefaultValues();
         Preference.Load();
         Assert.Equal(3, Jetpack.Quantity);
+        // A new profile with no saved items starts a locked item from its defaults.
+        Magnet.UnlockedByDefault = false;
+        Magnet.Quantity = 2;
+        System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "profile.json"));
+        Preference.Load();
+        Assert.Equal(0, Magnet.Quantity);
+        Assert.False(Magnet.Unlocked);
 
         int used = 0;
         Jetpack.Power.OnItemUsageConfirmed += () => used++;

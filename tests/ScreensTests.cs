@@ -212,6 +212,11 @@ public class ScreensTests : StartTestBase
 
         Back();
         Assert.Equal("Prompts/QuitGameTitle", PromptTitle());
+        // The quit prompt popped again over the open one keeps its confirm.
+        home.Back();
+        Host.Frame();
+        Open<GenericPrompt>().HandleConfirm();
+        Assert.True(Application.Quitted);
     }
 
     [Fact]
@@ -284,6 +289,11 @@ public class ScreensTests : StartTestBase
         RunUntil(() => Open<LoadingScreen>() == null, 1);
         Assert.Equal(new[] { "PreStoryScreen", "MenuScreen" }, underLoading);
         Assert.Equal(MenuManager.mainScene, SceneManager.GetActiveScene().name);
+        // With no screen given, either transition ends on home.
+        LoadingScreen.TransitionTo(null);
+        RunUntil(() => Open<LoadingScreen>() == null && Open<HomeScreen>() != null, 1);
+        LoadingScreen.TransitionTo(MenuManager.mainScene, null);
+        RunUntil(() => Open<LoadingScreen>() == null && Open<HomeScreen>() != null, 3);
     }
 
     [Fact]

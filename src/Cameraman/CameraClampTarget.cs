@@ -95,23 +95,23 @@ namespace Cameraman
                 return Quaternion.identity;
             }
 
-            // eulerAngles are reported in 0..360, so angle limits are read in that range. A tilt
-            // of -5 degrees arrives as 355, and a -10..10 clamp turns it into 10.
+            // eulerAngles are reported in 0..360; each angle is read from -180 to 180 before its
+            // clamp, so a tilt of -5 degrees (355) stays -5 within -10..10.
             Vector3 output = target.GetOrientation().eulerAngles;
 
             if (HasX())
             {
-                output.x = Mathf.Clamp(output.x, minX, maxX);
+                output.x = Mathf.Clamp(Mathf.DeltaAngle(0, output.x), minX, maxX);
             }
 
             if (HasY())
             {
-                output.y = Mathf.Clamp(output.y, minY, maxY);
+                output.y = Mathf.Clamp(Mathf.DeltaAngle(0, output.y), minY, maxY);
             }
 
             if (HasZ())
             {
-                output.z = Mathf.Clamp(output.z, minZ, maxZ);
+                output.z = Mathf.Clamp(Mathf.DeltaAngle(0, output.z), minZ, maxZ);
             }
 
             return Quaternion.Euler(output);

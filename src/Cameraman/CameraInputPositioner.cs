@@ -101,6 +101,10 @@ namespace Cameraman
             // motion yaws about Y. Multiplying on the right turns about the current orbit's own
             // axes.
             orientation *= Quaternion.Euler(Input.GetAxis("Mouse Y") * yAxisSpeed, Input.GetAxis("Mouse X") * xAxisSpeed, 0);
+            // The pitch, read from -180 to 180, stays between the minimum and maximum angles.
+            Vector3 euler = orientation.eulerAngles;
+            euler.x = Mathf.Clamp(Mathf.DeltaAngle(0, euler.x), minimumAngle, maximumAngle);
+            orientation = Quaternion.Euler(euler);
 
             transform.position = target.GetOrientation() * orientation * (Vector3.forward * distance) + target.GetPosition();
             return transform;

@@ -45,10 +45,12 @@ namespace Logic
 			if ((animator == null) || (String.IsNullOrEmpty(stateName)))
 				return true;
 			
-			// CrossFade is issued once; later calls only poll the transition.
+			// CrossFade is issued once; the transition begins at the animator's next update, so
+			// later calls poll it.
 			if (playing == false) {
 				animator.CrossFade(stateName, crossTime);
 				playing = true;
+				return resolveOnStart;
 			}
 			
 			// Resolves once the animator is no longer heading into the named state, e.g. after the

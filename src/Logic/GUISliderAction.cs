@@ -71,8 +71,8 @@ namespace Logic
 			else
 				value = GUI.HorizontalSlider(position, value, minValue, maxValue);
 			
-			// A bound variable of the wrong type is still written with a float here.
-			if (variableValue != null)
+			// Only a Float variable takes the slider's value.
+			if ((variableValue != null) && (variableValue.Type == Variable.VariableType.Float))
 				variableValue.Value = value;
 
 			// GUI.enabled is reset to true, not to its prior value.

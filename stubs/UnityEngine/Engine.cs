@@ -239,10 +239,11 @@ namespace UnityEngine
             foreach (AnimationClipEvent e in events.Where(e => e.trigger == trigger)) Loop.Invoke(this, () => gameObject.SendMessage(e.method), e.seconds);
         }
         public void Play(int stateNameHash) { State.normalizedTime = 0; }
-        // After the transition (taken in seconds) the named state is the current one.
+        // The transition begins at the next update; after it (taken in seconds) the named state is
+        // the current one.
         public void CrossFade(string stateName, float transitionDuration)
         {
-            nextState.stateName = stateName;
+            Loop.Invoke(this, () => nextState.stateName = stateName, 0);
             Loop.Invoke(this, () => { State.stateName = stateName; nextState = default; }, transitionDuration);
         }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return State; }

@@ -148,6 +148,8 @@ namespace UnityEngine
         public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static float Tan(float f) => MathF.Tan(f);
+        // The shortest turn from current to target, from -180 to 180 degrees.
+        public static float DeltaAngle(float current, float target) { float d = ((target - current) % 360 + 360) % 360; return d > 180 ? d - 360 : d; }
     }
 
     public struct Color
