@@ -44,7 +44,7 @@ public class HowToPrompt : View
     {
         for (int i = 0; i < tutorialData.Count; ++i)
         {
-            var prefab = Instantiate(tutorialData[i].TutorialPrefab, animationContainer) as GameObject;
+            var prefab = Instantiate(tutorialData[i].TutorialPrefab, animationContainer);
             prefab.transform.ResetLocalPosition();
             prefab.transform.ResetLocalRotation();
             prefab.transform.ResetLocalScale();

@@ -77,7 +77,7 @@ namespace Logic
 					return true;
 			}
 			
-			return ((resolveOnStart == true) || ((source != null) && (source.IsPlaying != true)));
+			return resolveOnStart || (source != null && !source.IsPlaying);
 		}
 		/// <summary>
 		/// Stopping is opt-in, so by default a sound outlives the action that started it.

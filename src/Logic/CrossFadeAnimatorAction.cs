@@ -47,7 +47,7 @@ namespace Logic
 			
 			// CrossFade is issued once; the transition begins at the animator's next update, so
 			// later calls poll it.
-			if (playing == false) {
+			if (!playing) {
 				animator.CrossFade(stateName, crossTime);
 				playing = true;
 				return resolveOnStart;
@@ -55,7 +55,7 @@ namespace Logic
 			
 			// Resolves once the animator is no longer heading into the named state, e.g. after the
 			// cross fade has finished.
-			return ((resolveOnStart == true) || (animator.GetNextAnimatorStateInfo(0).IsName(stateName) == false));
+			return resolveOnStart || !animator.GetNextAnimatorStateInfo(0).IsName(stateName);
 		}
 	}
 }

@@ -120,7 +120,7 @@ namespace Logic
 			set { source2 = value; }
 		}
 		public bool ShowSecondVariable() {
-			if (ShowSecondReference() == false)
+			if (!ShowSecondReference())
 				return false;
 			return (reference2 == Variable.VariableReference.Variable);
 		}
@@ -132,7 +132,7 @@ namespace Logic
 			set { container2 = value; }
 		}
 		public bool ShowSecondContainer() {
-			if (ShowSecondReference() == false)
+			if (!ShowSecondReference())
 				return false;
 			return (reference2 == Variable.VariableReference.Value);
 		}

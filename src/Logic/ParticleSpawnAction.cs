@@ -39,9 +39,9 @@ namespace Logic
 			
 			// The spawn is placed at offset in the target's local space with the target's
 			// rotation.
-			GameObject fxGameObject = (GameObject)UnityEngine.Object.Instantiate(template, gameTarget.transform.TransformPoint(offset), gameTarget.transform.rotation);
+			GameObject fxGameObject = UnityEngine.Object.Instantiate(template, gameTarget.transform.TransformPoint(offset), gameTarget.transform.rotation);
 			
-			if (parentToTarget == true)
+			if (parentToTarget)
 				fxGameObject.transform.parent = gameTarget.transform;
 			
 			// A SelfDestructFX is added only when the template lacks one and selfDestroy is set;
