@@ -24,11 +24,8 @@ public class AudioTagBank : ScriptableComponent {
 		if (matchingTags.Count == 0)
 			matchingTags = this.audioTags;
 
-        	// Range with int bounds leaves out max, so the index stays within the list.
-        	int min = 0;
-        	int max = matchingTags.Count;
-        	int randomIndex = UnityEngine.Random.Range(min, max);
-        	AudioTag selectedTag = matchingTags[randomIndex];
+		// Range with int bounds leaves out the upper bound, so the index stays within the list.
+		AudioTag selectedTag = matchingTags[UnityEngine.Random.Range(0, matchingTags.Count)];
 		lastSelection = selectedTag;
         	return selectedTag;
 	}

@@ -9,11 +9,11 @@ public class DestroyAfterSeconds : MonoBehaviour {
     bool           visible;
     bool           isFront;
     Vector3        direction;
-    bool           ativated;
+    bool           activated;
     bool           shouldDestroy;
 
     void Update() {
-        if (this.ativated) {
+        if (this.activated) {
             this.transform.Translate(direction * Time.deltaTime * 0.25f);
 
             if (this.shouldDestroy) {
@@ -34,7 +34,7 @@ public class DestroyAfterSeconds : MonoBehaviour {
         this.direction   = dir;
         this.spriteRenderer = this.GetComponent<SpriteRenderer>();
         this.StartCoroutine(this.DestroyAsync(seconds));
-        this.ativated = true;
+        this.activated = true;
     }
 
     IEnumerator DestroyAsync(float seconds) {

@@ -66,7 +66,7 @@ public class GachaMachinePrompt : View
         {
             HUD.Instance.SetHudActive(false);
         }
-        SetWatchButtomInteractable(true);
+        SetWatchButtonInteractable(true);
         yield return null;
 
         Manager<PublicityManager>.Instance.ShowRawImageContent(sponsorImage, false);
@@ -111,7 +111,7 @@ public class GachaMachinePrompt : View
     public void OnPayClicked()
     {
         ScoreManager.GachaToken -= cashAmount;
-        ActivateGasha();
+        ActivateGacha();
     }
     public void OnWatchAds()
     {
@@ -132,11 +132,11 @@ public class GachaMachinePrompt : View
         playerGachaTokenText.text = ScoreManager.GachaToken.ToString();
         playerGachaTokenText.alignment = I2.Loc.LocalizationManager.IsRight2Left ? TMPro.TextAlignmentOptions.Right : TMPro.TextAlignmentOptions.Left;
         // The ad reward is offered once per opening of this prompt.
-        SetWatchButtomInteractable(false);
-        ActivateGasha();
+        SetWatchButtonInteractable(false);
+        ActivateGacha();
     }
 
-    private void SetWatchButtomInteractable(bool state)
+    private void SetWatchButtonInteractable(bool state)
     {
         watchAdButton.GetComponent<Image>().color = state ?Color.white : Manager<ColorManager>.Instance.greyedOut;
         var textboxes = watchAdButton.GetComponentsInChildren<TextMeshProUGUI>();
@@ -163,7 +163,7 @@ public class GachaMachinePrompt : View
         CameraManager.Instance.BlockDrag = false;
     }
 
-    private void ActivateGasha()
+    private void ActivateGacha()
     {
         Audio.AudioManager.Play(AudioTag.SFX_GachaUse);
         playerGachaTokenText.text = ScoreManager.GachaToken.ToString();

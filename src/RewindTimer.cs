@@ -16,8 +16,8 @@ public class RewindTimer : MonoBehaviour {
         // With a 3 s clip at normalizedTime 1.25, this gives 3 - 0.25 * 2 = 2.5, shown as seconds
         // 2 and hundredths 50.
         float             currentTime = state.length - (state.normalizedTime % 1F) * 2F;
-        double            seconde     = Math.Truncate(currentTime);
-        int               mls         = (int)((currentTime - seconde) * 100);
-        this.timerText.text = "00:00:0" + seconde + ":" + mls.ToString("00");
+        double            seconds     = Math.Truncate(currentTime);
+        int               hundredths  = (int)((currentTime - seconds) * 100);
+        this.timerText.text = "00:00:0" + seconds + ":" + hundredths.ToString("00");
     }
 }

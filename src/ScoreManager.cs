@@ -9,7 +9,7 @@ public class ScoreManager : Manager<ScoreManager> {
     private const string SAVE_BEST_SCORE = "SAVE_BEST_SCORE";
 
     public static int respawnCost             = 250;
-    public static int alreadyVisistedIslandScore = 5;
+    public static int alreadyVisitedIslandScore = 5;
 
     public static event IntEventHandler     OnCashChanged;
     public static event IntEventHandler     OnCitizenChanged;
