@@ -93,13 +93,8 @@ public class InventoryManager : Manager<InventoryManager> {
             // No save => unlock default items
             for (int i = 0; i < allItems.Length; i++) {
                 Item item = allItems[i];
-                if (item.UnlockedByDefault) {
-                    item.Load(item.DefaultQuantity, true);
-                }
-                else {
-                    // Locked items start from their defaults too, not from an earlier profile's values.
-                    item.Load(item.DefaultQuantity, false);
-                }
+                // The others load locked, from their defaults too, not from an earlier profile's values.
+                item.Load(item.DefaultQuantity, item.UnlockedByDefault);
             }
             SaveItems();
         }
