@@ -343,6 +343,11 @@ public class GameFlowTests : StartTestBase
         Host.Frame();
         PublicityManager.Instance.ShowAds();
         Host.Frame(); Host.Frame();
+        // A machine left open when the run fails closes at home, with no level; the next level's camera is the camera.
+        Gacha(0);
+        FailRun();
+        NextRun();
+        Assert.Same(Host.Objects.Single(o => o.name == "Camera(Clone)").GetComponent<CameraManager>(), CameraManager.Instance);
         // With no HUD left, closing still closes.
         gacha = Gacha(0);
         UIManager.CloseView(HUD.Instance);
